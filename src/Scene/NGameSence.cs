@@ -1008,13 +1008,14 @@ namespace BralaVio.FightCorpse.Scene
             }
             else
             {
-                // For a known NPC id, the old character is destroyed and the entry is set to null,
-                // because _character is never assigned on this path.
+                // For a known NPC id, the old character is destroyed and a new one is built in its
+                // place.
                 if (this._npcDic[nPCVo.id] != null)
                 {
                     this._npcDic[nPCVo.id].Destroy();
                 }
-                this._npcDic[nPCVo.id] = _character;
+                this._npcDic.Remove(nPCVo.id);
+                this.OnAddNPC(nPCVo);
             }
         }
 
@@ -1036,15 +1037,13 @@ namespace BralaVio.FightCorpse.Scene
                 this.minDistance = 1000f;
                 foreach (BrateLix.Scene.Characters.Character character in this._monsterDic.Values)
                 {
-                    // targetPos keeps the position of the last monster visited, not the nearest
-                    // one, so the arrow aims at that monster while minDistance tracks the nearest.
-                    targetPos = character.tr.position;
-                    float tempDistance = Vector3.Distance(targetPos, this.playerTr.position);
+                    float tempDistance = Vector3.Distance(character.tr.position, this.playerTr.position);
                     if (tempDistance > 10)
                     {
                         if (tempDistance < this.minDistance)
                         {
                             this.minDistance = tempDistance;
+                            targetPos = character.tr.position;
                         }
                     }
                     else

@@ -1,14 +1,14 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using YLGameBase.HUD.Windows;
-using YLGameBase.Net;
-using YLGameBase.Net.Command;
-using YLGameBase.Resources;
-using YLGameBase.Scene.BackPack;
-using YLGameBase.Scene.Chat;
-using YLGameBase.Scene.Chat.Model.Vo;
-using YLGameBase.Scene.VO.BackPack;
+using BrateLix.HUD.Windows;
+using BrateLix.Net;
+using BrateLix.Net.Command;
+using BrateLix.Resources;
+using BrateLix.Scene.BackPack;
+using BrateLix.Scene.Chat;
+using BrateLix.Scene.Chat.Model.Vo;
+using BrateLix.Scene.VO.BackPack;
 using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.VO.Equip;
 

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace BralaVio.FightCorpse.HUD.Windows
 {
-    public class ChooseTribalWindow : YLGameBase.HUD.Windows.BaseWindow
+    public class ChooseTribalWindow : BrateLix.HUD.Windows.BaseWindow
     {
         public Transform btn1;
         public Transform btn2;

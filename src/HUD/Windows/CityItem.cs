@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
-using YLGameBase.Scene.Map;
-using YLGameBase.Scene.VO.map;
+using BrateLix.Scene.Map;
+using BrateLix.Scene.VO.map;
 using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.Scene.OpenFunction;
 using BralaVio.FightCorpse.VO.Funciton;

@@ -1,16 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using GameBase;
 using UnityEngine;
 using BralaVio.FightCorpse.Audio;
 using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.Configs;
 using BralaVio.FightCorpse.HUD;
-using BralaVio.FightCorpse.Manager;
 using BralaVio.FightCorpse.Scene;
 using BralaVio.FightCorpse.Utils;
-using BralaVio.FightCorpse.VO.Copy;
 using BralaVio.FightCorpse.VO.drop;
 using BralaVio.FightCorpse.VO.Equip;
 using BralaVio.FightCorpse.Components;
@@ -25,7 +22,6 @@ using BrateLix.Scene;
 using BrateLix.Scene.BackPack;
 using BrateLix.Scene.Skill;
 using BrateLix.Scene.VO.BackPack;
-using BrateLix.Scene.VO.Role;
 using BrateLix.Scene.VO.Skill;
 
 namespace BralaVio.FightCorpse.HUD.Windows

@@ -4,15 +4,8 @@ using UnityEngine;
 using BralaVio.FightCorpse.Audio;
 using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.HUD;
-using BralaVio.FightCorpse.Model.player;
 using BralaVio.FightCorpse.Utils;
-using BralaVio.FightCorpse.VO.Copy;
 using BralaVio.FightCorpse.VO.drop;
-using BralaVio.FightCorpse.VO.Player;
-using BralaVio.FightCorpse.Array;
-using BralaVio.FightCorpse.Manager;
-using BralaVio.FightCorpse.VO.Battle;
-using BralaVio.FightCorpse.Weapon.Record;
 using BrateLix.HUD;
 using BrateLix.HUD.Windows;
 using BrateLix.Local;
@@ -22,7 +15,6 @@ using BrateLix.Resources;
 using BrateLix.Scene;
 using BrateLix.Scene.BackPack;
 using BrateLix.Scene.VO.BackPack;
-using BrateLix.Scene.VO.Role;
 
 namespace BralaVio.FightCorpse.HUD.Windows
 {

@@ -1,9 +1,9 @@
 using UnityEngine;
 using BralaVio.FightCorpse.VO;
 using BralaVio.FightCorpse.VO.Equip;
-using YLGameBase.Scene.VO;
+using BrateLix.Scene.VO;
 using BralaVio.FightCorpse.HUD.Windows;
-using YLGameBase.Scene.VO.map;
+using BrateLix.Scene.VO.map;
 
 namespace BralaVio.FightCorpse.HUD.Windows
 {

@@ -321,9 +321,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
                     levVO = SkillManager.Instance.GetLevelVo(selSkill, lvl + 1);
                     if (levVO != null)
                     {
-                        // levVO.gold / 200 is integer division before CeilToInt, so it floors: 450
-                        // gives 2, and 150 gives 0 then clamped to 1.
-                        int tamp = Mathf.CeilToInt(levVO.gold / 200);
+                        int tamp = Mathf.CeilToInt(levVO.gold / 200f);
                         tamp = tamp >= 1 ? tamp : 1;
                         tatalGold += tamp;
 

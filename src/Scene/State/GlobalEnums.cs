@@ -1,7 +1,7 @@
 using UnityEngine;
 using BralaVio.FightCorpse.VO;
 using BralaVio.FightCorpse.Scene.Characters.Player;
-using YLGameBase.Scene.VO;
+using BrateLix.Scene.VO;
 
 namespace BralaVio.FightCorpse.Scene.State
 {

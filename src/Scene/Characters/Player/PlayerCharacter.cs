@@ -9,22 +9,20 @@ using BralaVio.FightCorpse.Scene.State;
 using BralaVio.FightCorpse.HUD;
 using BralaVio.FightCorpse.HUD.DelegateClass;
 using BralaVio.FightCorpse.HUD.Windows;
-using BralaVio.FightCorpse.Scene.Pet;
 using BralaVio.FightCorpse.Audio;
-using YLGameBase.Resources;
-using YLGameBase.Scene;
-using YLGameBase.Scene.Animations;
-using YLGameBase.Scene.CameraControll;
-using YLGameBase.Scene.Characters;
-using YLGameBase.Scene.HUD.Windows;
-using YLGameBase.Scene.Skill;
-using YLGameBase.Scene.VO;
-using YLGameBase.Scene.VO.BackPack;
-using YLGameBase.Scene.VO.Fight;
-using YLGameBase.Scene.VO.Skill;
+using BrateLix.Resources;
+using BrateLix.Scene;
+using BrateLix.Scene.Animations;
+using BrateLix.Scene.CameraControll;
+using BrateLix.Scene.Characters;
+using BrateLix.Scene.Skill;
+using BrateLix.Scene.VO;
+using BrateLix.Scene.VO.BackPack;
+using BrateLix.Scene.VO.Fight;
+using BrateLix.Scene.VO.Skill;
 using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.VO.Goods;
-using YLGameBase.Scene.BackPack;
+using BrateLix.Scene.BackPack;
 
 namespace BralaVio.FightCorpse.Scene.Characters.Player
 {
@@ -290,7 +288,7 @@ namespace BralaVio.FightCorpse.Scene.Characters.Player
 			}
 		}
 
-		public override void AddBuffer(YLGameBase.Scene.VO.Skill.SkillVo skillVO)
+		public override void AddBuffer(BrateLix.Scene.VO.Skill.SkillVo skillVO)
 		{
 			if(skillVO == null)
 			{
@@ -357,14 +355,15 @@ namespace BralaVio.FightCorpse.Scene.Characters.Player
 
 					if(playerGo.tag == "Monster") 
 					{
-						curTarget = playerGo.GetComponent<CharacterTran>().character;
+						Character tempTarget = playerGo.GetComponent<CharacterTran>().character;
 
-						// Dead or still-spawning monsters are discarded without updating
-						// curTarDis, so a farther valid monster can still be picked afterwards.
-						if(curTarget.IsDeath || curTarget.IsBirth)
-							curTarget = null;
-						else
+						// Dead or still-spawning monsters are skipped, so the target chosen so far
+						// is kept and a farther valid monster can still be picked afterwards.
+						if(!tempTarget.IsDeath && !tempTarget.IsBirth)
+						{
+							curTarget = tempTarget;
 							curTarDis = distance;
+						}
 					}
 				}
 			}
@@ -839,7 +838,7 @@ namespace BralaVio.FightCorpse.Scene.Characters.Player
 			}
 
 			// The death sound depends on the player's sex field, with 1 selecting the first clip.
-			if((_dataVo as YLGameBase.Scene.VO.Player.PlayerBaseVo).sex == 1)
+			if((_dataVo as BrateLix.Scene.VO.Player.PlayerBaseVo).sex == 1)
 			{
 				AudioManager.Instance.PlaySound(SoundsManager.Instance.GetAudioVoById(1105), this.gameObject);
 			} 

@@ -1,0 +1,47 @@
+using System.Collections.Generic;
+using BrateLix.Resources;
+
+namespace BrateLix.Scene.Chat
+{
+    /// <summary>
+    /// 屏蔽字过滤，屏蔽字表 Config/BannedWord
+    /// </summary>
+    public class WordFilter
+    {
+        private class BannedWordVO
+        {
+            public string word;
+        }
+
+        private static WordFilter _instance;
+
+        public static WordFilter Instance
+        {
+            get
+            {
+                if (_instance == null)
+                {
+                    _instance = new WordFilter();
+                }
+                return _instance;
+            }
+        }
+
+        public string SourctText;
+
+        private List<BannedWordVO> words = ResourcesManager.Instance.LoadTable<BannedWordVO>("BannedWord");
+
+        /// <summary>
+        /// 把 SourctText 中的每个屏蔽字替换为等长的 replaceChar
+        /// </summary>
+        public string Filter(char replaceChar)
+        {
+            string text = SourctText;
+            foreach (BannedWordVO vo in words)
+            {
+                text = text.Replace(vo.word, new string(replaceChar, vo.word.Length));
+            }
+            return text;
+        }
+    }
+}

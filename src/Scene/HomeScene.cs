@@ -1,0 +1,18 @@
+using BrateLix.Scene;
+using BrateLix.Scene.CameraControll;
+
+namespace BralaVio.FightCorpse.Scene
+{
+    /// <summary>
+    /// 主城场景
+    /// </summary>
+    public class HomeScene : GameScene
+    {
+        public HomeCameraControll mHomeCameraControll;
+
+        public HomeScene()
+        {
+            this._sceneType = BrateLix.Scene.SceneType.SceneHome;
+        }
+    }
+}

@@ -1,0 +1,75 @@
+using System;
+using UnityEngine;
+using Xunit;
+using BrateLix.HUD;
+using BrateLix.Scene.Map;
+using BrateLix.Scene.VO.map;
+using BralaVio.FightCorpse.HUD.Windows;
+
+public class CityTests
+{
+    [Fact]
+    public void CityShowsStarsOrLockAndClickHandsItsCity()
+    {
+        Game.Boot();
+        GameObject view = HUDManager.Instance.ShowWindow("CityMap");
+        CityItem city = view.transform.Find("city1").GetComponent<CityItem>();
+        CityItem forest = view.transform.Find("city9999").GetComponent<CityItem>();
+        CityVO clicked = null;
+        city.OnCityClickDelegateEvent = delegate(CityVO vo) { clicked = vo; };
+        city.ShowData(2);
+        forest.ShowData(1);
+        Assert.Equal("Riverside", city.labName.text);
+        Assert.Equal("winstar01 winstar01 winstar02", Stars(city));
+        Assert.Equal("Opens at level 10", forest.labName.text);
+        Game.Click("CityMap/city1");
+        Assert.Same(MapManager.Instance.GetCityVOById(1), clicked);
+
+        city.ShowData(3);
+        Assert.True(city.bg.activeSelf);
+        Assert.False(city.GetComponent<UIButton>().enabled);
+        Assert.False(city.starArr[0].gameObject.activeSelf);
+        Assert.Null(UIEventListener.Get(city.gameObject).onClick);
+        UnityEngine.Object.Destroy(view);
+        Game.Run(0.02f);
+    }
+
+    [Fact]
+    public void StarsAreTheLeastOfClearedMapsAndNoneWhileAMapIsOnlyOpen()
+    {
+        Game.Boot();
+        GameObject view = HUDManager.Instance.ShowWindow("CityMap");
+        CityItem city = view.transform.Find("city1").GetComponent<CityItem>();
+        city.cityVO = City(Map(2, 3), Map(2, 1), Map(2, 3));
+        city.ShowData(2);
+        Assert.Equal("winstar01 winstar02 winstar02", Stars(city));
+
+        city.cityVO = City(Map(1, 0), Map(0, 0));
+        city.ShowData(2);
+        Assert.False(city.bg.activeSelf);
+        Assert.Equal("winstar02 winstar02 winstar02", Stars(city));
+        UnityEngine.Object.Destroy(view);
+        Game.Run(0.02f);
+    }
+
+    private static string Stars(CityItem city)
+    {
+        return string.Join(" ", Array.ConvertAll(city.starArr, delegate(UISprite s) { return s.spriteName; }));
+    }
+
+    private static MapVO Map(int status, int star)
+    {
+        MapVO map = new MapVO();
+        map.status_2 = status;
+        map.star_2 = star;
+        return map;
+    }
+
+    private static CityVO City(params MapVO[] maps)
+    {
+        CityVO city = new CityVO();
+        city.name = "test";
+        city.maps.AddRange(maps);
+        return city;
+    }
+}

@@ -1,0 +1,42 @@
+using UnityEngine;
+using Xunit;
+using BrateLix.HUD;
+using BralaVio.FightCorpse.HUD.Windows;
+
+public class StartTests
+{
+    [Fact]
+    public void TitleScreenOpensAtBoot()
+    {
+        Game.Boot();
+        GameObject window = Game.Find("UI Root/StartWindow");
+        Assert.Equal("Tap to start the game", window.GetComponent<StartWindow>().labClick.text);
+        Assert.Equal("", window.GetComponent<StartWindow>().labVersion.text);
+        Assert.NotNull(window.transform.Find("uikaichang"));
+    }
+
+    [Fact]
+    public void TribeChoiceClosesOnAnyButton()
+    {
+        Game.Boot();
+        HUDManager.Instance.ShowWindow("ChooseTribalWindow");
+        Game.Run(1);
+        Assert.NotNull(Game.Find("ChooseTribalWindow"));
+        Game.Click("ChooseTribalWindow/btn2");
+        Game.Run(0.02f);
+        Assert.Null(Game.Find("ChooseTribalWindow"));
+    }
+
+    [Fact]
+    public void SmallTipLastsFiveSeconds()
+    {
+        Game.Boot();
+        Game.Find("StartWindow").GetComponent<StartWindow>().AlertMessageTip("hello");
+        Game.Run(0.02f);
+        Assert.Equal("hello", Game.Find("SmallTip(Clone)/labMessage").GetComponent<UILabel>().text);
+        Game.Run(4.9f);
+        Assert.NotNull(Game.Find("SmallTip(Clone)"));
+        Game.Run(0.12f);
+        Assert.Null(Game.Find("SmallTip(Clone)"));
+    }
+}
