@@ -2,9 +2,13 @@ using UnityEngine;
 using BrateLix.HUD;
 using BrateLix.Net;
 using BrateLix.Net.Command;
+using BrateLix.Scene;
+using BrateLix.Scene.Chat;
 using BrateLix.Scene.Characters;
+using BrateLix.Scene.Friend;
 using BrateLix.Scene.Map;
 using BrateLix.Scene.Skill;
+using BralaVio.FightCorpse.Scene;
 
 namespace BralaVio.FightCorpse
 {
@@ -35,9 +39,10 @@ namespace BralaVio.FightCorpse
             RoleManager roleManager = RoleManager.Instance;
             SkillManager skillManager = SkillManager.Instance;
             MapManager mapManager = MapManager.Instance;
-            BrateLix.Scene.Friend.FriendManager friendManager = BrateLix.Scene.Friend.FriendManager.Instance;
-            BrateLix.Scene.Chat.ChatManager chatManager = BrateLix.Scene.Chat.ChatManager.Instance;
+            FriendManager friendManager = FriendManager.Instance;
+            ChatManager chatManager = ChatManager.Instance;
             NetManager.Instance.SendCommand(10001, new CCMD10001());
+            SceneManager.Instance.CurrentSence = new HomeScene();
         }
 
         private void Start()

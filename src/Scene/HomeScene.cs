@@ -1,3 +1,4 @@
+using UnityEngine;
 using BrateLix.Scene;
 using BrateLix.Scene.CameraControll;
 
@@ -13,6 +14,7 @@ namespace BralaVio.FightCorpse.Scene
         public HomeScene()
         {
             this._sceneType = BrateLix.Scene.SceneType.SceneHome;
+            this.mHomeCameraControll = new GameObject("HomeCamera").AddComponent<HomeCameraControll>();
         }
     }
 }

@@ -5,7 +5,6 @@ using UnityEngine;
 using BralaVio.FightCorpse.Audio;
 using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.Configs;
-using BralaVio.FightCorpse.HUD;
 using BralaVio.FightCorpse.Scene;
 using BralaVio.FightCorpse.Utils;
 using BralaVio.FightCorpse.VO.drop;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using BralaVio.FightCorpse.Audio;
 using BralaVio.FightCorpse.Common;
-using BralaVio.FightCorpse.HUD;
 using BralaVio.FightCorpse.Utils;
 using BralaVio.FightCorpse.VO.drop;
 using BrateLix.HUD;

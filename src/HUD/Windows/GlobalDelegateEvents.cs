@@ -1,5 +1,4 @@
 using UnityEngine;
-using BralaVio.FightCorpse.VO;
 using BralaVio.FightCorpse.VO.Equip;
 using BrateLix.Scene.VO;
 using BralaVio.FightCorpse.HUD.Windows;

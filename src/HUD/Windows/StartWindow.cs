@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using BrateLix.HUD.Windows;
 using BralaVio.FightCorpse.Common;
-using BrateLix;
 
 
 namespace BralaVio.FightCorpse.HUD.Windows

@@ -1,5 +1,4 @@
 using UnityEngine;
-using BralaVio.FightCorpse.VO;
 using BralaVio.FightCorpse.Scene.Characters.Player;
 using BrateLix.Scene.VO;
 

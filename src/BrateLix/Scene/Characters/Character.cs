@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using BrateLix.HUD;
 using BrateLix.Resources;
@@ -247,13 +248,21 @@ namespace BrateLix.Scene.Characters
         /// <summary>
         /// 头顶挂件
         /// </summary>
+        /** 头顶的UI物体，随角色销毁 **/
+        private List<GameObject> _headObjs = new List<GameObject>();
+
         public void ShowHeadText(GameObject go)
         {
             go.transform.parent = HUDManager.mRoot.transform;
+            this._headObjs.Add(go);
         }
 
         public virtual void Destroy()
         {
+            foreach (GameObject go in this._headObjs)
+            {
+                GameObject.Destroy(go);
+            }
             GameObject.Destroy(this.gameObject);
         }
     }

@@ -6,7 +6,6 @@ using BralaVio.FightCorpse.Scene.Animations.Player;
 using BralaVio.FightCorpse.Scene.Drop;
 using BralaVio.FightCorpse.Scene.Flight;
 using BralaVio.FightCorpse.Scene.State;
-using BralaVio.FightCorpse.HUD;
 using BralaVio.FightCorpse.HUD.DelegateClass;
 using BralaVio.FightCorpse.HUD.Windows;
 using BralaVio.FightCorpse.Audio;
