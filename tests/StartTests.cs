@@ -32,11 +32,13 @@ public class StartTests
     {
         Game.Boot();
         Game.Find("StartWindow").GetComponent<StartWindow>().AlertMessageTip("hello");
+        SmallTip[] tips = HUDManager.mRoot.GetComponentsInChildren<SmallTip>();
+        SmallTip tip = tips[tips.Length - 1];
         Game.Run(0.02f);
-        Assert.Equal("hello", Game.Find("SmallTip(Clone)/labMessage").GetComponent<UILabel>().text);
+        Assert.Equal("hello", tip.labMessage.text);
         Game.Run(4.9f);
-        Assert.NotNull(Game.Find("SmallTip(Clone)"));
+        Assert.True(tip != null);
         Game.Run(0.12f);
-        Assert.Null(Game.Find("SmallTip(Clone)"));
+        Assert.True(tip == null);
     }
 }

@@ -1,23 +1,9 @@
-using UnityEngine;
-using BrateLix.Scene;
-
 namespace BralaVio.FightCorpse.Scene.Drop
 {
     /// <summary>
-    /// 地上的试用技能箱：主角碰到时得到临时技能
+    /// 地上的试用技能箱：主角碰到时得到临时技能（拾取同试用武器）
     /// </summary>
-    public class DropSkillBox : MonoBehaviour
+    public class DropSkillBox : DropWeapon
     {
-        public int dataId;
-
-        private void OnTriggerEnter(Collider other)
-        {
-            GameScene scene = SceneManager.Instance.CurrentSence;
-            if (scene.Player != null && other.gameObject == scene.Player.gameObject)
-            {
-                scene.TryWeaponDrop(dataId);
-                Destroy(gameObject);
-            }
-        }
     }
 }

@@ -7,6 +7,7 @@ using BrateLix.Scene.Skill;
 using BrateLix.Scene.VO;
 using BrateLix.Scene.VO.Fight;
 using BrateLix.Scene.VO.Skill;
+using BralaVio.FightCorpse.Scene.Flight;
 
 namespace BrateLix.Scene.Characters
 {
@@ -195,9 +196,34 @@ namespace BrateLix.Scene.Characters
         public virtual void LockPlayerInput(InputType value) { }
         public virtual void UnLockPlayerInput(InputType value) { }
         public virtual void ShowProgressBar(bool isShow) { }
-        public virtual void DoMove(Vector3 target) { }
-        public virtual void StopMove() { }
-        public virtual void DoAttack() { }
+
+        public virtual void DoMove(Vector3 target)
+        {
+            Vector3 dir = target - tr.position;
+            dir.y = 0;
+            tr.position += dir.normalized * moveSpeed * Time.deltaTime;
+            LookTo(target);
+            _animationContrl.Move(MOVE_TYPE.RUN);
+        }
+
+        public virtual void StopMove()
+        {
+            _animationContrl.StopMove();
+        }
+
+        /// <summary>
+        /// 打攻击距离内最近的敌人
+        /// </summary>
+        public virtual void DoAttack()
+        {
+            Character target = SkillAction.Nearest(tr.position, _dataVo.att_distan + 0.5f, _enmenyLayer, _enmenyTag);
+            if (target != null)
+            {
+                _animationContrl.Attacking = true;
+                target.OnBeHiter(null, FightCalculate.Damage(this, target, 100));
+            }
+        }
+
         public virtual void StopAttack() { }
 
         public virtual bool isVip()

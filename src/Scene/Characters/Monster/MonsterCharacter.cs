@@ -1,11 +1,8 @@
 using UnityEngine;
 using BrateLix.Scene;
-using BrateLix.Scene.Animations;
 using BrateLix.Scene.Characters;
-using BrateLix.Scene.Skill;
 using BrateLix.Scene.VO;
 using BralaVio.FightCorpse.Scene.Animations.Monster;
-using BralaVio.FightCorpse.Scene.Flight;
 using BralaVio.FightCorpse.Scene.State;
 
 namespace BralaVio.FightCorpse.Scene.Characters.Monster
@@ -30,6 +27,11 @@ namespace BralaVio.FightCorpse.Scene.Characters.Monster
         protected MonsterVo monsterVo
         {
             get { return (MonsterVo)_dataVo; }
+        }
+
+        public override float moveSpeed
+        {
+            get { return monsterVo.speed; }
         }
 
         public override void Awake()
@@ -68,33 +70,6 @@ namespace BralaVio.FightCorpse.Scene.Characters.Monster
                     _isBirth = false;
                     mAIController.UnLock();
                 }
-            }
-        }
-
-        public override void DoMove(Vector3 target)
-        {
-            Vector3 dir = target - tr.position;
-            dir.y = 0;
-            tr.position += dir.normalized * monsterVo.speed * Time.deltaTime;
-            LookTo(target);
-            _animationContrl.Move(MOVE_TYPE.RUN);
-        }
-
-        public override void StopMove()
-        {
-            _animationContrl.StopMove();
-        }
-
-        /// <summary>
-        /// 打攻击距离内最近的玩家
-        /// </summary>
-        public override void DoAttack()
-        {
-            Character target = SkillAction.Nearest(tr.position, monsterVo.att_distan + 0.5f, _enmenyLayer, _enmenyTag);
-            if (target != null)
-            {
-                _animationContrl.Attacking = true;
-                target.OnBeHiter(null, FightCalculate.Damage(this, target, 100));
             }
         }
 
