@@ -48,6 +48,10 @@ namespace BralaVio.FightCorpse.Common
             drop.type = vo.type;
             drop.count = vo.num;
             drop.itemVo = vo;
+            if (vo.type == (int)DropItemTypeEnum.BOX)
+            {
+                drop.dropVo = DropUtils.GetDropVO(vo.goods_id, 6);
+            }
             drop.go = go;
             go.GetComponent<DropItemType>().classType = drop;
             dropObjs[dropObjs.Count] = go;
