@@ -29,7 +29,7 @@ static class Program
                     case "click": if (input != null && input.onClick != null) input.onClick(go); Console.WriteLine(Did("clicked", a[1], input != null && input.onClick != null)); break;
                     case "press": if (input != null && input.onPress != null) input.onPress(go, a[2] == "1"); Console.WriteLine(Did("pressed " + a[2], a[1], input != null && input.onPress != null)); break;
                     case "drag": if (input != null && input.onDrag != null) input.onDrag(go, new Vector2(Number(a[2]), Number(a[3]))); Console.WriteLine(Did("dragged", a[1], input != null && input.onDrag != null)); break;
-                    case "type": if (go != null) go.GetComponent<UIInput>().value = line.Trim().Split(new char[] { ' ' }, 3)[2]; Console.WriteLine(Did("typed into", a[1], go != null)); break;
+                    case "type": if (go != null) go.GetComponent<UIInput>().value = line.TrimStart().Split(new char[] { ' ' }, 3)[2]; Console.WriteLine(Did("typed into", a[1], go != null)); break;
                     case "wait": PlayerLoop.Run(Number(a[1])); Console.WriteLine("waited " + a[1] + "s"); break;
                     case "show": if (go != null) Show(go.transform, ""); else Console.WriteLine("no object " + a[1]); break;
                     case "call": Call(a[1] == "scene" ? new object[] { SceneManager.Instance.CurrentSence } : go != null ? (object[])go.GetComponents<MonoBehaviour>() : new object[0], a); break;
