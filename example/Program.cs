@@ -69,11 +69,26 @@ static class Program
                 if (m.Name != a[2] || ps.Length != a.Length - 3) continue;
                 object[] args = new object[ps.Length];
                 for (int i = 0; i < ps.Length; i++)
-                    args[i] = ps[i].ParameterType.IsEnum ? Enum.Parse(ps[i].ParameterType, a[i + 3]) : Convert.ChangeType(a[i + 3], ps[i].ParameterType, CultureInfo.InvariantCulture);
+                    args[i] = Arg(ps[i].ParameterType, a[i + 3]);
                 object result = m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
                 Console.WriteLine("called " + a[2] + (m.ReturnType == typeof(void) ? "" : ": " + result));
                 return;
             }
         Console.WriteLine("no method " + a[2] + " at " + a[1]);
+    }
+
+    /// <summary>Parses an argument to the parameter's type; a value object is given as field=value,field=value.</summary>
+    static object Arg(Type type, string text)
+    {
+        if (type.IsEnum) return Enum.Parse(type, text);
+        if (typeof(IConvertible).IsAssignableFrom(type)) return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+        object vo = Activator.CreateInstance(type);
+        foreach (string pair in text.Split(','))
+        {
+            string[] kv = pair.Split('=');
+            FieldInfo field = type.GetField(kv[0]);
+            field.SetValue(vo, Arg(field.FieldType, kv[1]));
+        }
+        return vo;
     }
 }

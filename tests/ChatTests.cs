@@ -48,7 +48,7 @@ public class ChatTests
         ChatWindow chat = Open();
         HomeInfoWindow home = Game.Find("HomeInfoWindow").GetComponent<HomeInfoWindow>();
         Assert.Equal(ChatManager.Instance.messageList.Count, chat.messageContent.transform.childCount);
-        Assert.Equal("Welcome to Fight Corpse! Be polite in chat.", Text(Row(chat, 0)));
+        Assert.Equal("Welcome! Be polite in chat.", Text(Row(chat, 1)));
         Assert.Equal(2f, home.noticeIntavel);
 
         Assert.Equal("[4fe6f7]Hunter[-]:hello", Send(chat, "  hello "));

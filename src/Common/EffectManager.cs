@@ -4,7 +4,7 @@ using UnityEngine;
 namespace BralaVio.FightCorpse.Common
 {
     /// <summary>
-    /// 场景特效: ResourcesManager.InstantiateEffect 生成的特效，离开场景时清掉
+    /// 场景特效和掉落物: ResourcesManager.InstantiateEffect、InstantiateDrop 生成的，离开场景时清掉
     /// </summary>
     public class EffectManager
     {

@@ -60,6 +60,7 @@ namespace BrateLix.Resources
         {
             GameObject drop = InstantiateGameObject(Drop_Prefab_Path + name);
             drop.transform.position = pos;
+            BralaVio.FightCorpse.Common.EffectManager.Instance.effects.Add(drop);
             return drop;
         }
 

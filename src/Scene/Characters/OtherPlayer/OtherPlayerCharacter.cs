@@ -29,6 +29,15 @@ namespace BralaVio.FightCorpse.Scene.Characters.OtherPlayer
             _animationContrl.Initialize(this);
         }
 
+        /// <summary>
+        /// 每次进副本满血出战
+        /// </summary>
+        public override void Start()
+        {
+            base.Start();
+            _dataVo.hp = _dataVo.maxHp;
+        }
+
         public override void OnDie()
         {
             base.OnDie();
