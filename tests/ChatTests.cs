@@ -5,25 +5,17 @@ using BrateLix.Scene.Chat;
 using BrateLix.Scene.Chat.Model.Vo;
 using BralaVio.FightCorpse.HUD.Windows;
 
-public class ChatTests
+public class ChatTests : GameTest
 {
-    private static ChatWindow Open()
+    private ChatWindow chat;
+
+    public ChatTests()
     {
-        Game.Boot();
-        HUDManager.Instance.ShowWindow("HomeInfoWindow");
-        ChatWindow chat = HUDManager.Instance.ShowWindow("ChatWindow").GetComponent<ChatWindow>();
+        chat = HUDManager.Instance.ShowWindow("ChatWindow").GetComponent<ChatWindow>();
         Game.Run(0.1f);
-        return chat;
     }
 
-    private static void Close(ChatWindow chat)
-    {
-        chat.Close();
-        Game.Find("HomeInfoWindow").GetComponent<HomeInfoWindow>().Close();
-        Game.Run(0.02f);
-    }
-
-    private static Transform Row(ChatWindow chat, int index)
+    private Transform Row(int index)
     {
         Transform table = chat.messageContent.transform;
         return table.GetChild(index < 0 ? table.childCount + index : index);
@@ -34,37 +26,37 @@ public class ChatTests
         return row.Find("Labmessage").GetComponent<UILabel>().text;
     }
 
-    private static string Send(ChatWindow chat, string text)
+    private string Send(string text)
     {
         chat.txtMessage.value = text;
         Game.Click("ChatWindow/Input/Input/btnSend");
         Game.Run(0.1f);
-        return Text(Row(chat, -1));
+        return Text(Row(-1));
     }
 
     [Fact]
     public void ChatReplaysSendsAndLinksPlayers()
     {
-        ChatWindow chat = Open();
         HomeInfoWindow home = Game.Find("HomeInfoWindow").GetComponent<HomeInfoWindow>();
         Assert.Equal(ChatManager.Instance.messageList.Count, chat.messageContent.transform.childCount);
-        Assert.Equal("Welcome! Be polite in chat.", Text(Row(chat, 1)));
+        Assert.Equal("Welcome! Be polite in chat.", Text(Row(1)));
         Assert.Equal(2f, home.noticeIntavel);
 
-        Assert.Equal("[4fe6f7]Hunter[-]:hello", Send(chat, "  hello "));
+        Assert.Equal("[4fe6f7]Hunter[-]:hello", Send("  hello "));
         Assert.Equal("", chat.txtMessage.value);
 
         Game.Click("ChatWindow/tabs/btn2");
         Assert.NotNull(Game.Find("ChatWindow/tabs/btn2/selbg"));
         Assert.Null(Game.Find("ChatWindow/tabs/btn1/selbg"));
 
-        Game.Click("ChatWindow/list/table/" + Row(chat, -1).name);
+        Game.Click("ChatWindow/list/table/" + Row(-1).name);
         Game.Run(0.02f);
         UserInfoWindow user = Game.Find("UserInfoWindow").GetComponent<UserInfoWindow>();
         Assert.Equal(GameServer.Instance.role.id, user.uid);
         user.Close();
 
-        Close(chat);
+        chat.Close();
+        Game.Run(0.02f);
         Assert.Equal(6f, home.noticeIntavel);
         int count = ChatManager.Instance.messageList.Count;
         ChatManager.Instance.SendMessage("later", MessageType.PUBLIC);
@@ -76,20 +68,17 @@ public class ChatTests
     [Fact]
     public void SendMasksBannedWordsCutsAt50AndSkipsBlank()
     {
-        ChatWindow chat = Open();
-        Assert.Equal("[4fe6f7]Hunter[-]:you ***** " + new string('a', 40), Send(chat, " you idiot " + new string('a', 60)));
+        Assert.Equal("[4fe6f7]Hunter[-]:you ***** " + new string('a', 40), Send(" you idiot " + new string('a', 60)));
         int count = ChatManager.Instance.messageList.Count;
         chat.txtMessage.value = "   ";
         Game.Click("ChatWindow/Input/Input/btnSend");
         Game.Run(0.1f);
         Assert.Equal(count, ChatManager.Instance.messageList.Count);
-        Close(chat);
     }
 
     [Fact]
     public void VipTagAboveZero()
     {
-        ChatWindow chat = Open();
         ChatVo vo = new ChatVo();
         vo.type = 1;
         vo.uid = 7;
@@ -97,18 +86,16 @@ public class ChatTests
         vo.vip = 2;
         vo.content = "hi";
         chat.OnReciveChatMessage(vo);
-        Assert.Equal("[4fe6f7]Ann[-][ffff00][VIP2][-]:hi", Text(Row(chat, -1)));
-        Close(chat);
+        Assert.Equal("[4fe6f7]Ann[-][ffff00][VIP2][-]:hi", Text(Row(-1)));
     }
 
     [Fact]
     public void ItemNoticeOpensViewOnlyWeaponTip()
     {
-        ChatWindow chat = Open();
         Transform goods = null;
         for (int i = 0; goods == null; i++)
         {
-            goods = Row(chat, i).Find("goods");
+            goods = Row(i).Find("goods");
             goods = goods.gameObject.activeSelf ? goods : null;
         }
         Assert.NotNull(goods.Find("icon").GetComponent<UITexture>().mainTexture);
@@ -119,6 +106,5 @@ public class ChatTests
         Assert.Equal("M4 Rifle", tip.labName.text);
         Assert.Equal("130", tip.labAttack.text);
         tip.Close();
-        Close(chat);
     }
 }

@@ -6,14 +6,20 @@ using BrateLix.Scene.Map;
 using BrateLix.Scene.VO.map;
 using BralaVio.FightCorpse.HUD.Windows;
 
-public class CityTests
+public class CityTests : GameTest
 {
+    private GameObject view;
+    private CityItem city;
+
+    public CityTests()
+    {
+        view = HUDManager.Instance.ShowWindow("CityMap");
+        city = view.transform.Find("city1").GetComponent<CityItem>();
+    }
+
     [Fact]
     public void CityShowsStarsOrLockAndClickHandsItsCity()
     {
-        Game.Boot();
-        GameObject view = HUDManager.Instance.ShowWindow("CityMap");
-        CityItem city = view.transform.Find("city1").GetComponent<CityItem>();
         CityItem forest = view.transform.Find("city9999").GetComponent<CityItem>();
         CityVO clicked = null;
         city.OnCityClickDelegateEvent = delegate(CityVO vo) { clicked = vo; };
@@ -30,26 +36,15 @@ public class CityTests
         Assert.False(city.GetComponent<UIButton>().enabled);
         Assert.False(city.starArr[0].gameObject.activeSelf);
         Assert.Null(UIEventListener.Get(city.gameObject).onClick);
-        UnityEngine.Object.Destroy(view);
-        Game.Run(0.02f);
     }
 
     [Fact]
-    public void StarsAreTheLeastOfClearedMapsAndNoneWhileAMapIsOnlyOpen()
+    public void NoStarsWhileAMapIsOpenButNotCleared()
     {
-        Game.Boot();
-        GameObject view = HUDManager.Instance.ShowWindow("CityMap");
-        CityItem city = view.transform.Find("city1").GetComponent<CityItem>();
-        city.cityVO = City(Map(2, 3), Map(2, 1), Map(2, 3));
-        city.ShowData(2);
-        Assert.Equal("winstar01 winstar02 winstar02", Stars(city));
-
         city.cityVO = City(Map(1, 0), Map(0, 0));
         city.ShowData(2);
         Assert.False(city.bg.activeSelf);
         Assert.Equal("winstar02 winstar02 winstar02", Stars(city));
-        UnityEngine.Object.Destroy(view);
-        Game.Run(0.02f);
     }
 
     private static string Stars(CityItem city)

@@ -1,5 +1,11 @@
+using System;
+using System.Collections.Generic;
 using UnityEngine;
+using BrateLix.HUD;
+using BrateLix.HUD.Windows;
+using BrateLix.Scene;
 using BralaVio.FightCorpse;
+using BralaVio.FightCorpse.Scene;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -30,5 +36,45 @@ public static class Game
     {
         GameObject go = GameObject.Find(path);
         UIEventListener.Get(go).onClick(go);
+    }
+}
+
+/// <summary>A test starts on the home screen and, even when it fails, leaves it as it found it: the stage left, its windows closed.</summary>
+public class GameTest : IDisposable
+{
+    private List<Transform> before = new List<Transform>();
+
+    public GameTest()
+    {
+        Game.Boot();
+        foreach (Transform child in HUDManager.mRoot.transform)
+        {
+            before.Add(child);
+        }
+    }
+
+    public virtual void Dispose()
+    {
+        Time.timeScale = 1;
+        if (!(SceneManager.Instance.CurrentSence is HomeScene))
+        {
+            SceneManager.Instance.CurrentSence.Dispose();
+            SceneManager.Instance.CurrentSence = new HomeScene();
+        }
+        foreach (Transform child in HUDManager.mRoot.transform)
+        {
+            BaseWindow window = child.GetComponent<BaseWindow>();
+            if (child.gameObject.activeSelf && !before.Contains(child) && !(window is BralaVio.FightCorpse.HUD.Windows.HomeInfoWindow))
+            {
+                child.gameObject.SetActive(false);
+                if (window != null)
+                {
+                    window.OnCloseEvent = null;
+                    window.Close();
+                }
+                UnityEngine.Object.Destroy(child.gameObject);
+            }
+        }
+        Game.Run(0.1f);
     }
 }

@@ -1,11 +1,15 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 using BrateLix.HUD;
+using BrateLix.Net;
+using BrateLix.Net.Command;
 using BrateLix.Scene;
+using BrateLix.Scene.CameraControll;
 using BrateLix.Scene.Characters;
 using BrateLix.Scene.Map;
+using BrateLix.Scene.VO.Fight;
 using BrateLix.Scene.VO.map;
-using BrateLix.Scene.VO.Player;
 using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.HUD.Windows;
 using BralaVio.FightCorpse.Scene;
@@ -14,21 +18,13 @@ using BralaVio.FightCorpse.Scene.Flight;
 using BralaVio.FightCorpse.Scene.State;
 using BralaVio.FightCorpse.VO.drop;
 
-public class HudTests
+public class HudTests : GameTest
 {
     static ControlPanelWindow EnterStage(int mapId)
     {
-        Game.Boot();
         SceneManager.Instance.EnterFuBen(1, mapId, 1);
         Game.Run(0.1f);
         return Game.Find("UI Root/ControlPanelWindow").GetComponent<ControlPanelWindow>();
-    }
-
-    static void LeaveStage()
-    {
-        SceneManager.Instance.CurrentSence.Dispose();
-        SceneManager.Instance.CurrentSence = null;
-        Game.Run(0.02f);
     }
 
     static string Tip()
@@ -39,6 +35,20 @@ public class HudTests
             text = tip.labMessage.text;
         }
         return text;
+    }
+
+    static PlayerCharacter Player()
+    {
+        return (PlayerCharacter)SceneManager.Instance.CurrentSence.Player;
+    }
+
+    /// <summary>Kills the player; the revive panel comes 3 s later.</summary>
+    static void Die()
+    {
+        HitedVo kill = new HitedVo();
+        kill.damage = 9999;
+        Player().OnBeHiter(null, kill);
+        Game.Run(3.1f);
     }
 
     [Fact]
@@ -60,7 +70,6 @@ public class HudTests
         Assert.Equal(goods.ToString(), panel.labGoodsNum.text);
         Assert.NotNull(panel.effectAnchor.transform.Find("PopGoodsItem(Clone)"));
         Assert.Matches("^00:0[0-9]$", panel.labTimer.text);
-        LeaveStage();
     }
 
     [Fact]
@@ -68,68 +77,151 @@ public class HudTests
     {
         ControlPanelWindow panel = EnterStage(102);
         MapVO map = MapManager.Instance.GetCityVOById(1).GetMapVo(102);
-        PlayerCharacter player = (PlayerCharacter)SceneManager.Instance.CurrentSence.Player;
-        map.status_1 = 1;
-        Game.Click("ControlPanelWindow/btnAutoAttack");
-        Game.Run(0.02f);
-        Assert.Equal("Clear this stage at this difficulty to unlock auto-fight", Tip());
-        Assert.False(player.isAutoFlight);
+        PlayerCharacter player = Player();
+        int status = map.status_1;
+        try
+        {
+            map.status_1 = 1;
+            Game.Click("ControlPanelWindow/btnAutoAttack");
+            Game.Run(0.02f);
+            Assert.Equal("Clear this stage at this difficulty to unlock auto-fight", Tip());
+            Assert.False(player.isAutoFlight);
 
-        map.status_1 = 2;
-        Game.Click("ControlPanelWindow/btnAutoAttack");
-        Assert.True(panel.isAutoFlight && player.isAutoFlight);
-        Assert.True(Game.Find("ControlPanelWindow/btnAutoAttack/auto").activeSelf);
+            map.status_1 = 2;
+            Game.Click("ControlPanelWindow/btnAutoAttack");
+            Assert.True(panel.isAutoFlight && player.isAutoFlight);
+            Assert.True(Game.Find("ControlPanelWindow/btnAutoAttack/auto").activeSelf);
 
-        map.status_1 = 1;
-        SceneManager.Instance.CurSceneInfoVo.type = 3;
-        Game.Click("ControlPanelWindow/btnAutoAttack");
-        Assert.False(panel.isAutoFlight || player.isAutoFlight);
-        map.status_1 = 2;
-        LeaveStage();
+            map.status_1 = 1;
+            SceneManager.Instance.CurSceneInfoVo.type = 3;
+            Game.Click("ControlPanelWindow/btnAutoAttack");
+            Assert.False(panel.isAutoFlight || player.isAutoFlight);
+        }
+        finally
+        {
+            map.status_1 = status;
+        }
     }
 
     [Fact]
-    public void BoughtTrialWeaponRespawnsThePlayerAndRemovesTheButton()
+    public void LeavingThroughThePauseWindowGoesHomeAndTheNextStageStartsClean()
     {
         EnterStage(101);
-        PlayerBaseVo saved = RoleManager.Instance.roleBaseInfo.Clone();
+        int attack = RoleManager.Instance.roleBaseInfo.attack;
         SceneManager.Instance.CurrentSence.TryWeaponDrop(0);
-        Game.Run(0.1f);
-        Game.Click("ControlPanelWindow/btnTryWeapon");
-        Game.Run(0.1f);
-        Character old = SceneManager.Instance.CurrentSence.Player;
-        Game.Find("BuyTryWeapon").GetComponent<DOverZJ>().OnOKEvent();
-        Game.Run(0.02f);
-        Assert.Null(Game.Find("ControlPanelWindow/btnTryWeapon"));
-        Assert.True(old == null && SceneManager.Instance.CurrentSence.Player != null);
-        Game.Find("BuyTryWeapon").GetComponent<DOverZJ>().Close();
-        Object.Destroy(Game.Find("TryWeaponTimer(Clone)"));
-        LeaveStage();
-        RoleManager.Instance.roleBaseInfo = saved;
+        Assert.NotEqual(attack, RoleManager.Instance.roleBaseInfo.attack);
+        Game.Click("ControlPanelWindow/btnFuBen");
+        Assert.Equal(0, Time.timeScale);
+        Game.Click("ExitWindow/btnOk");
+        Assert.Equal(1, Time.timeScale);
+        Assert.Null(Game.Find("ControlPanelWindow"));
+        Assert.IsType<HomeScene>(SceneManager.Instance.CurrentSence);
+        Assert.NotNull(Game.Find("HomeInfoWindow"));
+
+        EnterStage(102);
+        Assert.Equal("30/30", Game.Find("Joystick/labBullet").GetComponent<UILabel>().text);
+        Assert.Same(Player().transform, Camera.main.GetComponent<CameraFollow>().target);
+        Assert.Single(DropManager.Instance.OnDropDelegateEvent.GetInvocationList());
+        Assert.Equal(attack, RoleManager.Instance.roleBaseInfo.attack);
+        Assert.Same(RoleManager.Instance.roleBaseInfo, Player().DataVo);
     }
 
     [Fact]
-    public void CardPickClaimsThePrizeAndOpensTheOthers()
+    public void CancelInThePauseWindowResumesTheStage()
     {
-        Game.Boot();
-        SceneManager.Instance.CurrentSence = new HomeScene();
-        HUDManager.Instance.ShowWindow("DRemakeWindow");
-        Game.Run(3);
-        Assert.True(Game.Find("DRemakeWindow/btnClose").activeSelf);
-        Game.Click("DRemakeWindow/cards/card2");
-        Game.Run(0.04f);
-        Assert.Equal("Reward claimed", Tip());
-        Assert.True(Game.Find("DRemakeWindow/cards/card2/labGet").activeSelf);
-        for (int i = 0; i < 6; i++)
-        {
-            Assert.Null(Game.Find("DRemakeWindow/cards/card" + i + "/bg"));
-        }
-        Game.Click("DRemakeWindow/btnPay");
-        Game.Run(0.04f);
-        Assert.NotNull(Game.Find("DRemakeWindow"));
-        Game.Find("DRemakeWindow").GetComponent<DRemakeWindow>().Close();
-        SceneManager.Instance.CurrentSence = null;
+        EnterStage(102);
+        Game.Click("ControlPanelWindow/btnFuBen");
+        float time = Time.time;
+        Game.Run(1);
+        Assert.Equal(time, Time.time);
+        Game.Click("ExitWindow/btnClose");
+        Game.Run(1);
+        Assert.True(Time.time > time);
+        Assert.Null(Game.Find("ExitWindow"));
+        Assert.NotNull(Game.Find("ControlPanelWindow"));
+    }
+
+    [Fact]
+    public void ReviveRebuildsThePlayerWhereHeFellAndCastsTheReviveSkill()
+    {
+        EnterStage(102);
+        PlayerCharacter dead = Player();
+        Vector3 pos = dead.tr.position;
+        Die();
+        Assert.Equal("You died", Game.Find("ReLifePanel/labMessage").GetComponent<UILabel>().text);
+        Game.Click("ReLifePanel/btnRelive");
+        PlayerCharacter player = Player();
+        Assert.True(player != dead && player.IsReLive);
+        Assert.Equal(pos, player.tr.position);
+        Assert.Equal(player.DataVo.maxHp, player.DataVo.hp);
+        Assert.False(SceneManager.Instance.isDeath);
+        Game.Run(0.4f);
+        Assert.False(player.isInSkill);
+        Game.Run(0.2f);
+        Assert.True(player.isInSkill);
+        Assert.Null(Game.Find("ReLifePanel"));
+    }
+
+    [Fact]
+    public void RestartPutsTheStageBackAtWaveOneWithAFullPlayer()
+    {
+        EnterStage(102);
+        NGameSence scene = (NGameSence)SceneManager.Instance.CurrentSence;
+        scene.CurMonsterTimes = 3;
+        Die();
+        Game.Click("ReLifePanel/btnRestart");
         Game.Run(0.02f);
+        // wave 1 is fetched again: the count holds the next wave's number
+        Assert.Equal(2, scene.CurMonsterTimes);
+        Assert.False(Player().IsDeath);
+        Assert.Equal(Player().DataVo.maxHp, Player().DataVo.hp);
+        Assert.Null(Game.Find("ReLifePanel"));
+    }
+
+    [Fact]
+    public void CardPickMarksTheClickedCardWithThePrizeAndOpensTheOthers()
+    {
+        ItemVO got = null;
+        ReceiveServerDataDelegateEvent reply = delegate(int cmd, BaseCommand data)
+        {
+            foreach (ItemVO item in data.gotGoodsDic.Values)
+            {
+                got = cmd == 30005 ? item : got;
+            }
+        };
+        NetManager.Instance.OnReceiveServerData += reply;
+        try
+        {
+            // the draw is card 0 mostly; repeat until another card is drawn
+            bool otherDrawn = false;
+            for (int t = 0; t < 60 && !otherDrawn; t++)
+            {
+                HUDManager.Instance.ShowWindow("DRemakeWindow");
+                Game.Run(3);
+                Assert.True(Game.Find("DRemakeWindow/btnClose").activeSelf);
+                string first = Game.Find("DRemakeWindow/cards/card0/Label").GetComponent<UILabel>().text;
+                Game.Click("DRemakeWindow/cards/card0");
+                Game.Run(0.04f);
+                Assert.Equal("Reward claimed", Tip());
+                Assert.Equal(got.name + "x" + got.num, Game.Find("DRemakeWindow/cards/card0/Label").GetComponent<UILabel>().text);
+                for (int i = 0; i < 6; i++)
+                {
+                    Assert.Equal(i == 0, Game.Find("DRemakeWindow/cards/card" + i + "/labGet") != null);
+                    Assert.Null(Game.Find("DRemakeWindow/cards/card" + i + "/bg"));
+                }
+                otherDrawn = first != got.name + "x" + got.num;
+                Game.Click("DRemakeWindow/btnPay");
+                Game.Run(0.04f);
+                Assert.NotNull(Game.Find("DRemakeWindow"));
+                Game.Find("DRemakeWindow").GetComponent<DRemakeWindow>().Close();
+                Game.Run(0.02f);
+            }
+            Assert.True(otherDrawn);
+        }
+        finally
+        {
+            NetManager.Instance.OnReceiveServerData -= reply;
+        }
     }
 
     [Fact]
@@ -155,7 +247,5 @@ public class HudTests
         Assert.Null(Game.Find("DRemakeWindow"));
         Assert.Equal("7", Game.Find("FuBenEndTimerWin/fightOverPanel/labGold").GetComponent<UILabel>().text);
         Assert.False(BaseAIController.isStop);
-        FuBenEndTimerWin.Instance.Close();
-        LeaveStage();
     }
 }

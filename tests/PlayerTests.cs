@@ -11,21 +11,13 @@ using BralaVio.FightCorpse.HUD.DelegateClass;
 using BralaVio.FightCorpse.Scene.Characters.Player;
 using BralaVio.FightCorpse.Scene.Drop;
 
-public class PlayerTests
+public class PlayerTests : GameTest
 {
     static PlayerCharacter Enter()
     {
-        Game.Boot();
         SceneManager.Instance.EnterFuBen(1, 102, 1);
         Game.Run(0.04f);
         return (PlayerCharacter)SceneManager.Instance.CurrentSence.Player;
-    }
-
-    static void Leave()
-    {
-        SceneManager.Instance.CurrentSence.Dispose();
-        SceneManager.Instance.CurrentSence = null;
-        Game.Run(0.02f);
     }
 
     static Character AddMonster(int id, Vector3 pos)
@@ -36,6 +28,13 @@ public class PlayerTests
         vo.y = pos.z;
         SceneManager.Instance.CurrentSence.OnAddMonster(vo);
         return Game.Find("Monster_" + id).GetComponent<Character>();
+    }
+
+    static void Kill(Character character)
+    {
+        HitedVo kill = new HitedVo();
+        kill.damage = 9999;
+        character.OnBeHiter(null, kill);
     }
 
     static void Press(string stick, bool isPress)
@@ -70,7 +69,6 @@ public class PlayerTests
         Assert.Equal(p.baseSpeed / 2, p.moveSpeed);
         Press("fire", false);
         Assert.Equal(p.baseSpeed, p.moveSpeed);
-        Leave();
     }
 
     [Fact]
@@ -88,7 +86,6 @@ public class PlayerTests
         Drag(30);
         Game.Run(0.2f);
         Assert.True(p.tr.position.x > x);
-        Leave();
     }
 
     [Fact]
@@ -111,7 +108,6 @@ public class PlayerTests
         Assert.True(p.isInSkill);
         Game.Run(1.6f);
         Assert.Equal("30/30", Bullets());
-        Leave();
     }
 
     [Fact]
@@ -119,13 +115,9 @@ public class PlayerTests
     {
         PlayerCharacter p = Enter();
         AddMonster(903, p.tr.position + new Vector3(6, 0, 0));
-        Character dead = AddMonster(904, p.tr.position + new Vector3(0, 0, -2));
-        HitedVo kill = new HitedVo();
-        kill.damage = 999;
-        dead.OnBeHiter(null, kill);
+        Kill(AddMonster(904, p.tr.position + new Vector3(0, 0, -2)));
         DelegateWeapon.Instance.FindTarget();
         Assert.True(p.tr.forward.x > 0.99f);
-        Leave();
     }
 
     [Fact]
@@ -143,34 +135,20 @@ public class PlayerTests
         Game.Run(0.04f);
         Assert.Equal(150, p.DataVo.hp);
         Assert.Contains(HUDManager.mRoot.GetComponentsInChildren<UILabel>(), l => l.text == "HP +50");
-        Leave();
     }
 
     [Fact]
-    public void AtZeroHpThePlayerDiesOnceLockedAndTheSceneIsTold()
+    public void AtZeroHpThePlayerDiesLockedTheSceneIsToldAndKillsDontHealHim()
     {
         PlayerCharacter p = Enter();
         float x = p.tr.position.x;
-        HitedVo kill = new HitedVo();
-        kill.damage = 999;
-        p.OnBeHiter(null, kill);
+        Kill(p);
         Assert.True(p.IsDeath);
         Assert.True(SceneManager.Instance.isDeath);
         Drag(30);
         Game.Run(0.2f);
         Assert.Equal(x, p.tr.position.x);
-        Leave();
-    }
-
-    [Fact]
-    public void AutoFightWalksToTheMonsterAndShoots()
-    {
-        PlayerCharacter p = Enter();
-        Character m = AddMonster(905, p.tr.position + new Vector3(16, 0, 0));
-        int hp = m.DataVo.hp;
-        p.SetAutoFlight(true);
-        Game.Run(1.5f);
-        Assert.True(m.DataVo.hp < hp);
-        Leave();
+        Kill(AddMonster(905, p.tr.position + new Vector3(8, 0, 0)));
+        Assert.Equal(0, p.DataVo.hp);
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -11,25 +10,11 @@ using BralaVio.FightCorpse.HUD.Windows;
 using BralaVio.FightCorpse.Scene;
 using BralaVio.FightCorpse.Scene.Effect;
 using BralaVio.FightCorpse.Scene.Flight;
+using BralaVio.FightCorpse.Scene.Characters.Monster;
 
-/// <summary>The stage scene (NGameSence): waves, areas, the exit gate, the arrow, NPCs and the stage's end.</summary>
-public class SceneTests : IDisposable
+/// <summary>The stage scene (NGameSence): waves, areas, the exit gate, the arrow, NPCs, the boss intro and the stage's end.</summary>
+public class SceneTests : GameTest
 {
-    public SceneTests()
-    {
-        Game.Boot();
-    }
-
-    public void Dispose()
-    {
-        SceneManager.Instance.CurrentSence.Dispose();
-        if (GameObject.Find("FuBenEndTimerWin") != null)
-        {
-            FuBenEndTimerWin.Instance.Close();
-        }
-        Game.Run(0.1f);
-    }
-
     static NGameSence Enter(int mapId)
     {
         SceneManager.Instance.EnterFuBen(1, mapId, 1);
@@ -57,6 +42,54 @@ public class SceneTests : IDisposable
             Kill(monster);
         }
         Game.Run(0.1f);
+    }
+
+    /// <summary>Clears map 102's first wave; the boss of the second comes with its intro.</summary>
+    static NGameSence BossIntro()
+    {
+        NGameSence scene = Enter(102);
+        scene.StoAllAI(true);
+        ClearWave(scene);
+        for (int i = 0; i < 100 && GameObject.Find("BoosAppearPanel") == null; i++)
+        {
+            Game.Run(0.05f);
+        }
+        return scene;
+    }
+
+    static string Fire(float seconds)
+    {
+        GameObject go = GameObject.Find("Joystick/fire");
+        UIEventListener.Get(go).onPress(go, true);
+        Game.Run(seconds);
+        UIEventListener.Get(go).onPress(go, false);
+        return GameObject.Find("Joystick/labBullet").GetComponent<UILabel>().text;
+    }
+
+    [Fact]
+    public void BossIntroLocksInputBehindItsMaskUntilItEnds()
+    {
+        BossIntro();
+        Assert.NotNull(GameObject.Find("BossEffectMask"));
+        Assert.Equal("30/30", Fire(0.6f));
+        Game.Run(2);
+        Assert.Null(GameObject.Find("BoosAppearPanel"));
+        Assert.Null(GameObject.Find("BossEffectMask"));
+        Assert.NotEqual("30/30", Fire(0.6f));
+    }
+
+    [Fact]
+    public void AfterTheIntroMonstersHitTheFriend()
+    {
+        NGameSence scene = BossIntro();
+        Game.Run(2.1f);
+        Character friend = GameObject.Find("other_player_20001").GetComponent<Character>();
+        Vector3 boss = GameObject.FindObjectOfType<RugbyBoss>().tr.position;
+        friend.tr.position = boss + new Vector3(1, 0, 0);
+        scene.Player.tr.position = boss + new Vector3(4, 0, 0);
+        int hp = friend.DataVo.hp;
+        Game.Run(1.5f);
+        Assert.True(friend.DataVo.hp < hp);
     }
 
     [Fact]

@@ -3,12 +3,11 @@ using Xunit;
 using BrateLix.HUD;
 using BralaVio.FightCorpse.HUD.Windows;
 
-public class StartTests
+public class StartTests : GameTest
 {
     [Fact]
     public void TitleScreenOpensAtBoot()
     {
-        Game.Boot();
         GameObject window = Game.Find("UI Root/StartWindow");
         Assert.Equal("Tap to start the game", window.GetComponent<StartWindow>().labClick.text);
         Assert.Equal("", window.GetComponent<StartWindow>().labVersion.text);
@@ -18,7 +17,6 @@ public class StartTests
     [Fact]
     public void TribeChoiceClosesOnAnyButton()
     {
-        Game.Boot();
         HUDManager.Instance.ShowWindow("ChooseTribalWindow");
         Game.Run(1);
         Assert.NotNull(Game.Find("ChooseTribalWindow"));
@@ -30,7 +28,6 @@ public class StartTests
     [Fact]
     public void SmallTipLastsFiveSeconds()
     {
-        Game.Boot();
         Game.Find("StartWindow").GetComponent<StartWindow>().AlertMessageTip("hello");
         SmallTip[] tips = HUDManager.mRoot.GetComponentsInChildren<SmallTip>();
         SmallTip tip = tips[tips.Length - 1];

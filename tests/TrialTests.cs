@@ -1,8 +1,9 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 using BrateLix.HUD;
+using BrateLix.Net;
+using BrateLix.Net.Command;
 using BrateLix.Scene;
 using BrateLix.Scene.Characters;
 using BrateLix.Scene.VO;
@@ -11,22 +12,22 @@ using BrateLix.Scene.VO.Player;
 using BralaVio.FightCorpse.HUD.Windows;
 using BralaVio.FightCorpse.Scene.Characters.Monster;
 
-public class TrialTests : IDisposable
+public class TrialTests : GameTest
 {
     private PlayerBaseVo saved;
 
     public TrialTests()
     {
-        Game.Boot();
-        saved = RoleManager.Instance.roleBaseInfo.Clone();
+        saved = GameServer.Instance.Copy(GameServer.Instance.role);
         SceneManager.Instance.EnterFuBen(1, 101, 1);
     }
 
-    public void Dispose()
+    public override void Dispose()
     {
-        SceneManager.Instance.CurrentSence.Dispose();
-        SceneManager.Instance.CurrentSence = null;
-        RoleManager.Instance.roleBaseInfo = saved;
+        // a bought weapon stays on the account: log in again with the account as it was
+        GameServer.Instance.role = saved;
+        NetManager.Instance.SendCommand(10001, new CCMD10001());
+        base.Dispose();
         // the tips go away after 5 s
         Game.Run(5.1f);
     }
@@ -130,7 +131,6 @@ public class TrialTests : IDisposable
     public void PayIsRefusedUnpaidAndBuysOncePaid()
     {
         PickUp();
-        int attack = RoleManager.Instance.roleBaseInfo.attack;
         int items = GameServer.Instance.items.Count;
         int gold = GameServer.Instance.role.gold;
         Character player = SceneManager.Instance.CurrentSence.Player;
@@ -149,9 +149,11 @@ public class TrialTests : IDisposable
         string link = "10102|" + GameServer.Instance.items[items].id;
         Assert.Contains(GameServer.Instance.notices, n => n.goodsinfo == link);
         Assert.Equal(gold + 1000, GameServer.Instance.role.gold);
-        // OnOKEvent rebuilt the player with the bought weapon, not the main one
+        // the account holds the SCAR-H with its parts (star 0), and OnOKEvent rebuilt the player from it
+        PlayerBaseVo role = (PlayerBaseVo)SceneManager.Instance.CurrentSence.Player.DataVo;
         Assert.True(player == null);
-        Assert.Equal(attack, RoleManager.Instance.roleBaseInfo.attack);
+        Assert.Equal(new int[] { 10102, 20301, 20201, 20101 }, new int[] { role.gunBodyId, role.mufflerId, role.cartridgeId, role.finderAdapterId });
+        Assert.Equal(saved.attack - 100 + 150 + 10, role.attack);
     }
 
     [Fact]

@@ -5,7 +5,7 @@ using BrateLix.Scene.CameraControll;
 namespace BralaVio.FightCorpse.Scene
 {
     /// <summary>
-    /// 主城场景
+    /// 主城场景: 主城摄像机和信息栏
     /// </summary>
     public class HomeScene : GameScene
     {
@@ -15,6 +15,14 @@ namespace BralaVio.FightCorpse.Scene
         {
             this._sceneType = BrateLix.Scene.SceneType.SceneHome;
             this.mHomeCameraControll = new GameObject("HomeCamera").AddComponent<HomeCameraControll>();
+            this.ShowWindow("HomeInfoWindow");
+        }
+
+        public override void Dispose()
+        {
+            this.mHomeCameraControll.gameObject.SetActive(false);
+            GameObject.Destroy(this.mHomeCameraControll.gameObject);
+            base.Dispose();
         }
     }
 }

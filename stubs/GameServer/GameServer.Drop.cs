@@ -1,10 +1,14 @@
 // Stand-in for the game server's drop service: 30005 grants the drop items that the client's code
-// (LocalManager.MakeLocalDrop, "dropId:itemId,itemId") names: gold to the role, goods to the item store with a notice.
+// (LocalManager.MakeLocalDrop, "dropId:itemId,itemId") names: gold to the role, goods to the item store with a notice;
+// with isEquip the first gun granted is equipped with the request's parts, and the role goes out as 10001 first.
 using System.Collections.Generic;
 using BrateLix.Net.Command;
 using BrateLix.Resources;
+using BrateLix.Scene.BackPack;
 using BrateLix.Scene.Chat.Model.Vo;
 using BrateLix.Scene.VO.BackPack;
+using BralaVio.FightCorpse.Utils;
+using BralaVio.FightCorpse.VO.Equip;
 using BralaVio.FightCorpse.VO.drop;
 
 public partial class GameServer
@@ -16,7 +20,9 @@ public partial class GameServer
 
     private void OnGetDrop(BaseCommand data)
     {
-        string[] code = ((CCMD30005)data).code.Split(':');
+        CCMD30005 request = (CCMD30005)data;
+        string[] code = request.code.Split(':');
+        GoodsInfo gun = null;
         List<string> ids = new List<string>(code[1].Split(','));
         BaseCommand reply = new BaseCommand();
         foreach (ItemVO item in ResourcesManager.Instance.LoadTable<ItemVO>("DropItem"))
@@ -36,11 +42,38 @@ public partial class GameServer
             info.goods_id = item.goods_id;
             info.star = item.star;
             items.Add(info);
+            if (gun == null && GoodsListManage.Instance.getBasicGood(info.goods_id).subtype > 100)
+            {
+                gun = info;
+            }
             ChatVo notice = new ChatVo();
             notice.content = role.name + " got " + item.name + "!";
             notice.goodsinfo = info.goods_id + "|" + info.id;
             notices.Add(notice);
         }
+        if (request.isEquip && gun != null)
+        {
+            Equip(gun.goods_id, request.partList);
+        }
         Reply(30005, reply);
+    }
+
+    /// <summary>Swaps the equipped gun's stats (body and parts, by the goods table) for the new one's and sends the role.</summary>
+    private void Equip(int gunBodyId, List<int> parts)
+    {
+        int[] old = new int[] { role.mufflerId, role.cartridgeId, role.buttstockId, role.saggingId, role.finderAdapterId, role.guardTimberId };
+        EquipUtils.RetPlayerProperty(role, WeaponUtils.MakeWeaponVO(role.gunBodyId, 0, old), false);
+        EquipVO vo = WeaponUtils.MakeWeaponVO(gunBodyId, 0, parts.ToArray());
+        EquipUtils.RetPlayerProperty(role, vo, true);
+        role.gunBodyId = gunBodyId;
+        role.mufflerId = vo.mufflerId;
+        role.cartridgeId = vo.cartridgeId;
+        role.buttstockId = vo.buttstockId;
+        role.saggingId = vo.saggingId;
+        role.finderAdapterId = vo.finderAdapterId;
+        role.guardTimberId = vo.guardTimberId;
+        SCMD10001 update = new SCMD10001();
+        update.role = Copy(role);
+        Reply(10001, update);
     }
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using BrateLix.HUD;
+using BrateLix.HUD.Windows;
 using BrateLix.Resources;
 using BrateLix.Scene.Characters;
 using BrateLix.Scene.VO;
@@ -137,19 +138,37 @@ namespace BrateLix.Scene
                 {
                     if (character != null)
                     {
+                        character.gameObject.SetActive(false);
                         character.Destroy();
                     }
                 }
                 dic.Clear();
             }
+            // 立即隐藏，新场景就找不到它们；窗口放开各自的监听，但不回调关闭事件
             foreach (GameObject go in this._sceneObjs)
             {
-                GameObject.Destroy(go);
+                if (go == null)
+                {
+                    continue;
+                }
+                go.SetActive(false);
+                BaseWindow window = go.GetComponent<BaseWindow>();
+                if (window != null)
+                {
+                    window.OnCloseEvent = null;
+                    window.Close();
+                }
+                else
+                {
+                    GameObject.Destroy(go);
+                }
             }
             this._sceneObjs.Clear();
-            if (Camera.main != null)
+            Camera camera = Camera.main;
+            if (camera != null)
             {
-                GameObject.Destroy(Camera.main.gameObject);
+                camera.gameObject.SetActive(false);
+                GameObject.Destroy(camera.gameObject);
             }
             this._player = null;
         }

@@ -1,4 +1,5 @@
 using BrateLix.Net.Command;
+using BrateLix.Scene.Characters;
 using BrateLix.Scene.Map;
 using BrateLix.Scene.Monster;
 using BrateLix.Scene.VO;
@@ -68,6 +69,7 @@ namespace BrateLix.Scene
             {
                 CurrentSence.Dispose();
             }
+            RoleManager.Instance.RestoreRole();
             CurrentSence = new BralaVio.FightCorpse.Scene.NGameSence();
             CurrentSence.OnSceneLoaded();
         }

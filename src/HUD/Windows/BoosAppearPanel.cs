@@ -1,4 +1,5 @@
 using BrateLix.HUD.Windows;
+using BrateLix.Scene;
 using BralaVio.FightCorpse.HUD.DelegateClass;
 
 namespace BralaVio.FightCorpse.HUD.Windows
@@ -21,6 +22,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 
         private void OnPlayEnd()
         {
+            SceneManager.Instance.CurrentSence.ShowBossEffect(false);
             DelegateFuben.Instance.BossAppear(false);
         }
     }

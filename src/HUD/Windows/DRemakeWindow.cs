@@ -116,7 +116,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 			isclick = true;
 			index = int.Parse(go.name.Substring(4,1));
 			
-			if(index != 0){
+			if(index != pos){
 				ChanageUI(cardGoItems[index],dropItem.items[pos],true);
 				ChanageUI(cardGoItems[pos],dropItem.items[index],false);
 			}else

@@ -25,6 +25,9 @@ namespace BrateLix.Scene.Characters
 
         public PlayerBaseVo roleBaseInfo;
 
+        /** 服务器最后发来的主角 **/
+        private PlayerBaseVo serverRole;
+
         private RoleManager()
         {
             NetManager.Instance.OnReceiveServerData += OnReceiveServerData;
@@ -34,8 +37,17 @@ namespace BrateLix.Scene.Characters
         {
             if (cmd == 10001)
             {
-                roleBaseInfo = ((SCMD10001)data).role;
+                serverRole = ((SCMD10001)data).role;
+                RestoreRole();
             }
+        }
+
+        /// <summary>
+        /// 还原为服务器最后发来的主角，丢掉副本里的改动
+        /// </summary>
+        public void RestoreRole()
+        {
+            roleBaseInfo = serverRole.Clone();
         }
 
         /// <summary>

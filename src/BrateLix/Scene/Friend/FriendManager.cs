@@ -36,7 +36,7 @@ namespace BrateLix.Scene.Friend
 
         private void OnReceiveServerData(int cmd, BaseCommand data)
         {
-            if (cmd == 10001)
+            if (cmd == 10001 && ((SCMD10001)data).friends != null)
             {
                 this.FightFriends = ((SCMD10001)data).friends;
             }

@@ -63,7 +63,7 @@ namespace BrateLix.Scene.Map
         /// </summary>
         private void OnReceiveServerData(int cmd, BaseCommand data)
         {
-            if (cmd != 10001)
+            if (cmd != 10001 || ((SCMD10001)data).maps == null)
             {
                 return;
             }

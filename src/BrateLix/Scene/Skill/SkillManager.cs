@@ -49,6 +49,11 @@ namespace BrateLix.Scene.Skill
             switch (cmd)
             {
                 case 10001:
+                    // 只带主角的 10001（换装备后）不动技能
+                    if (((SCMD10001)data).skills == null)
+                    {
+                        break;
+                    }
                     PlayerSkillList.Clear();
                     foreach (SkillVo vo in ((SCMD10001)data).skills)
                     {

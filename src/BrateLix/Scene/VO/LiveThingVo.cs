@@ -37,10 +37,14 @@ namespace BrateLix.Scene.VO
         }
 
         /// <summary>
-        /// 杀怪时被动技能的 buff 回血
+        /// 杀怪时被动技能的 buff 回血，死了不回
         /// </summary>
         public void AddKillMstBuff()
         {
+            if (hp <= 0)
+            {
+                return;
+            }
             foreach (SkillVo skill in passiveSkills)
             {
                 BuffEffectVO buff = BuffEffectManager.Instance.GetBuffEffectVO(skill.buffEffect, skill.level);

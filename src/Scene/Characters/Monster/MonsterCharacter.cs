@@ -38,7 +38,7 @@ namespace BralaVio.FightCorpse.Scene.Characters.Monster
         {
             base.Awake();
             this.gameObject.AddComponent<CapsuleCollider>();
-            _enmenyLayer = 1 << LayerMask.NameToLayer("Player") | 1 << LayerMask.NameToLayer("Robot");
+            _enmenyLayer = 1 << LayerMask.NameToLayer("Player") | 1 << LayerMask.NameToLayer("Robot") | 1 << LayerMask.NameToLayer("OtherPlayer");
             _enmenyTag = "Player";
         }
 

@@ -1,3 +1,4 @@
+using BrateLix.Scene;
 using BralaVio.FightCorpse.HUD.DelegateClass;
 
 namespace BralaVio.FightCorpse.Scene.Characters.Monster
@@ -11,6 +12,7 @@ namespace BralaVio.FightCorpse.Scene.Characters.Monster
         {
             base.Start();
             DelegateFuben.Instance.BossAppear(true);
+            SceneManager.Instance.CurrentSence.ShowBossEffect(true);
         }
     }
 }
