@@ -156,9 +156,9 @@ public class HudTests : GameTest
         Assert.Equal(player.DataVo.maxHp, player.DataVo.hp);
         Assert.False(SceneManager.Instance.isDeath);
         Game.Run(0.4f);
-        Assert.False(player.isInSkill);
+        Assert.Null(player.tr.Find("buff_rush(Clone)"));
         Game.Run(0.2f);
-        Assert.True(player.isInSkill);
+        Assert.NotNull(player.tr.Find("buff_rush(Clone)"));
         Assert.Null(Game.Find("ReLifePanel"));
     }
 
