@@ -181,47 +181,39 @@ public class HudTests : GameTest
     [Fact]
     public void CardPickMarksTheClickedCardWithThePrizeAndOpensTheOthers()
     {
-        ItemVO got = null;
+        string got = null, first = null;
         ReceiveServerDataDelegateEvent reply = delegate(int cmd, BaseCommand data)
         {
             foreach (ItemVO item in data.gotGoodsDic.Values)
             {
-                got = cmd == 30005 ? item : got;
+                got = item.name + "x" + item.num;
             }
         };
         NetManager.Instance.OnReceiveServerData += reply;
-        try
+        // the draw is card 0 mostly; repeat until another card is drawn
+        for (int t = 0; t < 60 && got == first; t++)
         {
-            // the draw is card 0 mostly; repeat until another card is drawn
-            bool otherDrawn = false;
-            for (int t = 0; t < 60 && !otherDrawn; t++)
+            HUDManager.Instance.ShowWindow("DRemakeWindow");
+            Game.Run(3);
+            Assert.True(Game.Find("DRemakeWindow/btnClose").activeSelf);
+            first = Game.Find("DRemakeWindow/cards/card0/Label").GetComponent<UILabel>().text;
+            Game.Click("DRemakeWindow/cards/card0");
+            Game.Run(0.04f);
+            Assert.Equal("Reward claimed", Tip());
+            Assert.Equal(got, Game.Find("DRemakeWindow/cards/card0/Label").GetComponent<UILabel>().text);
+            for (int i = 0; i < 6; i++)
             {
-                HUDManager.Instance.ShowWindow("DRemakeWindow");
-                Game.Run(3);
-                Assert.True(Game.Find("DRemakeWindow/btnClose").activeSelf);
-                string first = Game.Find("DRemakeWindow/cards/card0/Label").GetComponent<UILabel>().text;
-                Game.Click("DRemakeWindow/cards/card0");
-                Game.Run(0.04f);
-                Assert.Equal("Reward claimed", Tip());
-                Assert.Equal(got.name + "x" + got.num, Game.Find("DRemakeWindow/cards/card0/Label").GetComponent<UILabel>().text);
-                for (int i = 0; i < 6; i++)
-                {
-                    Assert.Equal(i == 0, Game.Find("DRemakeWindow/cards/card" + i + "/labGet") != null);
-                    Assert.Null(Game.Find("DRemakeWindow/cards/card" + i + "/bg"));
-                }
-                otherDrawn = first != got.name + "x" + got.num;
-                Game.Click("DRemakeWindow/btnPay");
-                Game.Run(0.04f);
-                Assert.NotNull(Game.Find("DRemakeWindow"));
-                Game.Find("DRemakeWindow").GetComponent<DRemakeWindow>().Close();
-                Game.Run(0.02f);
+                Assert.Equal(i == 0, Game.Find("DRemakeWindow/cards/card" + i + "/labGet") != null);
+                Assert.Null(Game.Find("DRemakeWindow/cards/card" + i + "/bg"));
             }
-            Assert.True(otherDrawn);
+            Game.Click("DRemakeWindow/btnPay");
+            Game.Run(0.04f);
+            Assert.NotNull(Game.Find("DRemakeWindow"));
+            Game.Find("DRemakeWindow").GetComponent<DRemakeWindow>().Close();
+            Game.Run(0.02f);
         }
-        finally
-        {
-            NetManager.Instance.OnReceiveServerData -= reply;
-        }
+        NetManager.Instance.OnReceiveServerData -= reply;
+        Assert.NotEqual(first, got);
     }
 
     [Fact]
