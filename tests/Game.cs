@@ -66,13 +66,14 @@ public class GameTest : IDisposable
             BaseWindow window = child.GetComponent<BaseWindow>();
             if (child.gameObject.activeSelf && !before.Contains(child) && !(window is BralaVio.FightCorpse.HUD.Windows.HomeInfoWindow))
             {
-                child.gameObject.SetActive(false);
                 if (window != null)
                 {
-                    window.OnCloseEvent = null;
                     window.Close();
                 }
-                UnityEngine.Object.Destroy(child.gameObject);
+                else
+                {
+                    UnityEngine.Object.Destroy(child.gameObject);
+                }
             }
         }
         Game.Run(0.1f);

@@ -28,8 +28,6 @@ public class TrialTests : GameTest
         GameServer.Instance.role = saved;
         NetManager.Instance.SendCommand(10001, new CCMD10001());
         base.Dispose();
-        // the tips go away after 5 s
-        Game.Run(5.1f);
     }
 
     /// <summary>Kills the monsters as they come, away from the player, until one of the type dies.</summary>

@@ -38,7 +38,14 @@ namespace BralaVio.FightCorpse.Common
         /// </summary>
         public EquipVO GetMainWeapon()
         {
-            PlayerBaseVo role = RoleManager.Instance.roleBaseInfo;
+            return GetMainWeapon(RoleManager.Instance.roleBaseInfo);
+        }
+
+        /// <summary>
+        /// 该角色装备着的主武器
+        /// </summary>
+        public EquipVO GetMainWeapon(PlayerBaseVo role)
+        {
             return WeaponUtils.MakeWeaponVO(role.gunBodyId, 0, new int[] { role.mufflerId, role.cartridgeId, role.buttstockId, role.saggingId, role.finderAdapterId, role.guardTimberId });
         }
     }

@@ -20,7 +20,6 @@ namespace BralaVio.FightCorpse.Scene
 
         public override void Dispose()
         {
-            this.mHomeCameraControll.gameObject.SetActive(false);
             GameObject.Destroy(this.mHomeCameraControll.gameObject);
             base.Dispose();
         }

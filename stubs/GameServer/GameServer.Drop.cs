@@ -7,6 +7,7 @@ using BrateLix.Resources;
 using BrateLix.Scene.BackPack;
 using BrateLix.Scene.Chat.Model.Vo;
 using BrateLix.Scene.VO.BackPack;
+using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.Utils;
 using BralaVio.FightCorpse.VO.Equip;
 using BralaVio.FightCorpse.VO.drop;
@@ -61,8 +62,7 @@ public partial class GameServer
     /// <summary>Swaps the equipped gun's stats (body and parts, by the goods table) for the new one's and sends the role.</summary>
     private void Equip(int gunBodyId, List<int> parts)
     {
-        int[] old = new int[] { role.mufflerId, role.cartridgeId, role.buttstockId, role.saggingId, role.finderAdapterId, role.guardTimberId };
-        EquipUtils.RetPlayerProperty(role, WeaponUtils.MakeWeaponVO(role.gunBodyId, 0, old), false);
+        EquipUtils.RetPlayerProperty(role, EquipManager.Instance.GetMainWeapon(role), false);
         EquipVO vo = WeaponUtils.MakeWeaponVO(gunBodyId, 0, parts.ToArray());
         EquipUtils.RetPlayerProperty(role, vo, true);
         role.gunBodyId = gunBodyId;
