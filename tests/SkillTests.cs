@@ -45,4 +45,17 @@ public class SkillTests : GameTest
         Assert.Equal("7", window.txtNeedGold2.text);
         Assert.Equal("0", window.txtNeedGold.text);
     }
+
+    [Fact]
+    public void EquipKeepsTheSkillSelectedSoItsDetailFollowsTheNextReply()
+    {
+        Select(2);
+        Game.Click("SkillWindow/Anchor/offset/right/btnEquip");
+        Game.Run(0.1f);
+        Assert.Equal("Unequip", window.btnEquip.transform.FindChild("labeNxt").GetComponent<UILabel>().text);
+        Game.Click("SkillWindow/Anchor/offset/right/btnEquip");
+        Game.Run(0.1f);
+        Assert.Equal("Grenade", window.labName.text);
+        Assert.Equal("Equip", window.btnEquip.transform.FindChild("labeNxt").GetComponent<UILabel>().text);
+    }
 }

@@ -97,8 +97,11 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 }
                 isShowAnimation = true;
 			}else{
-                labMessge.gameObject.SetActive(false);
-				labMessge.text = LanguageManager.Instance.GetValueByKey("DELETE_TRY_WEAPON");
+				if(labMessge != null)
+                {
+                    labMessge.gameObject.SetActive(false);
+                    labMessge.text = LanguageManager.Instance.GetValueByKey("DELETE_TRY_WEAPON");
+                }
 				isShowAnimation = false;
 				InitUI();
 			}

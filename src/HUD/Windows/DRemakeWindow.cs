@@ -111,7 +111,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 			
 			int pos = 0;
 			if(UnityEngine.Random.Range(1, 10000) > 7000)
-			 pos = UnityEngine.Random.Range(0, dropItem.items.Count-1);
+			 pos = UnityEngine.Random.Range(0, dropItem.items.Count);
 			
 			isclick = true;
 			index = int.Parse(go.name.Substring(4,1));

@@ -18,10 +18,9 @@ namespace BralaVio.FightCorpse.HUD.Windows
     public class SkillWindow : BrateLix.HUD.Windows.BaseWindow
     {
         /// <summary>
-        /// Read by changeSkill but never assigned here, so changeSkill needs this list filled
-        /// before it runs.
+        /// The icons that changeSkill checks a dropped skill against; none are bound in this window.
         /// </summary>
-        private List<UITexture> skillIcons;//技能图标
+        private List<UITexture> skillIcons = new List<UITexture>();//技能图标
 
         public UIButton btnUpgrd;                  //技能升级按钮
         public UIButton btnOneKeyUpgrade;          //一键升级按钮
@@ -145,9 +144,9 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 itemTransform.localScale = Vector3.one;
                 skillItem.SetData(skillVo);
                 skillItem.GetComponent<UIEventListener>().onClick = OnSelSkill;
-                // Only the first item gets auto-selected; selItem stays non-null afterwards, even
-                // after a rebuild.
-                if (selItem == null) OnSelSkill(skillItem.gameObject);
+                // The first item gets auto-selected; on a rebuild the item of the selected skill
+                // takes the selection again.
+                if (selItem == null || (selSkill != null && skillVo.id == selSkill.id)) OnSelSkill(skillItem.gameObject);
                 skillList.Add(skillItem);
             }
             // Asks NGUI to lay out the new children on its next update instead of relying on the
@@ -181,8 +180,8 @@ namespace BralaVio.FightCorpse.HUD.Windows
                         // 技能列表刷新
                         foreach (SkillListItem item in skillList)
                         {
-                            // selItem still points at a destroyed item here, and ShowSkillList
-                            // will not reselect because selItem is not null.
+                            // selItem still points at a destroyed item here; ShowSkillList
+                            // selects the rebuilt item of the same skill.
                             Destroy(item.gameObject);
                         }
                         skillList.Clear();
