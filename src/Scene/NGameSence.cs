@@ -154,7 +154,7 @@ namespace BralaVio.FightCorpse.Scene
             this.mJoystick = this.ShowWindow("Joystick").GetComponent<BralaVio.FightCorpse.HUD.Windows.Joystick>();
 
             //加载摄像机
-            this.cameraGo = (GameObject)BrateLix.Resources.ResourcesManager.Instance.InstantiateGameObject("Prefab/Camera");
+            this.cameraGo = BrateLix.Resources.ResourcesManager.Instance.InstantiateGameObject("Prefab/Camera");
             BrateLix.Scene.CameraControll.CameraFollow cameraFollow = this.cameraGo.GetComponent<BrateLix.Scene.CameraControll.CameraFollow>();
             Vector3 offset = BralaVio.FightCorpse.Utils.VectorUtils.String2Vet3(this._curArea.cameraoffset);
             cameraFollow.lookAtOffset = 1.0f;
@@ -168,7 +168,7 @@ namespace BralaVio.FightCorpse.Scene
             iTween.CameraFadeFrom(1, 1);
 
             //箭头
-            this.mArrow = (GameObject)BrateLix.Resources.ResourcesManager.Instance.InstantiateEffect("xunlujiantou", Vector3.zero);
+            this.mArrow = BrateLix.Resources.ResourcesManager.Instance.InstantiateEffect("xunlujiantou", Vector3.zero);
 
             // Trial drops must be prepared before any monster can die. Their ids are list indexes
             // used later by TryWeaponDrop.
@@ -409,11 +409,10 @@ namespace BralaVio.FightCorpse.Scene
                 dropVO.skillIdList = data.skillIdList;
                 BralaVio.FightCorpse.VO.Equip.EquipVO weaponVo = BralaVio.FightCorpse.Utils.EquipUtils.CalculateEquipProperties(data.goods_id, item.star);
                 weaponVo.star = item.star;
-                int i = 0;
                 // Every attached part adds its stats to the base weapon at the weapon's star level
                 // and is put into the slot given by its subtype (0–5). Other subtypes add stats
                 // but take no slot.
-                for (i = 0; i < data.partList.Count; ++i)
+                for (int i = 0; i < data.partList.Count; ++i)
                 {
                     int partId = data.partList[i];
                     BralaVio.FightCorpse.VO.Equip.EquipVO equipVo = BralaVio.FightCorpse.Utils.EquipUtils.CalculateEquipProperties(partId, weaponVo.star);
@@ -486,14 +485,14 @@ namespace BralaVio.FightCorpse.Scene
                 {
                     if (dropVO.type == type && type == 6)
                     {
-                        GameObject postGo = (GameObject)BrateLix.Resources.ResourcesManager.Instance.InstantiateDrop("jianqiang", position);
+                        GameObject postGo = BrateLix.Resources.ResourcesManager.Instance.InstantiateDrop("jianqiang", position);
                         postGo.name = "weaponDropEffect";
                         postGo.GetComponent<BralaVio.FightCorpse.Scene.Drop.DropWeapon>().dataId = dropVO.id;
                         dropVO.weaponTr.parent = postGo.transform;
                         Vector3 pos = postGo.transform.position;
                         pos.y += 1;
                         dropVO.weaponTr.position = pos;
-                        dropVO.weaponTr.transform.localScale = Vector3.one * 1.5f;
+                        dropVO.weaponTr.localScale = Vector3.one * 1.5f;
                         dropVO.weaponTr.gameObject.SetActive(true);
                         dropVO.status = 1;
                         // For guide step "50", AI is stopped while the first trial weapon lies on
@@ -506,7 +505,7 @@ namespace BralaVio.FightCorpse.Scene
                     }
                     else if (dropVO.type == type && type == 7)
                     {
-                        GameObject postGo = (GameObject)BrateLix.Resources.ResourcesManager.Instance.InstantiateDrop("skilldrop", position);
+                        GameObject postGo = BrateLix.Resources.ResourcesManager.Instance.InstantiateDrop("skilldrop", position);
                         postGo.GetComponent<BralaVio.FightCorpse.Scene.Drop.DropSkillBox>().dataId = dropVO.id;
                         dropVO.status = 1;
                         break;
@@ -562,7 +561,7 @@ namespace BralaVio.FightCorpse.Scene
                 this.curTryWeapon.weaponTr.gameObject.SetActive(false);
                 this.mControlPanelWindow.ShowTryTempWeapon(this.curTryWeapon);
 
-                GameObject timerGo = MainManager.Instance.ResourcesManager.InstantiateGameObject(BrateLix.Resources.ResourcesManager.HUD_Prefab_Path + "/TryWeaponTimer").gameObject;
+                GameObject timerGo = MainManager.Instance.ResourcesManager.InstantiateGameObject(BrateLix.Resources.ResourcesManager.HUD_Prefab_Path + "/TryWeaponTimer");
                 this._player.ShowHeadText(timerGo);
             }
             else if (dropVO.type == 7)
@@ -964,7 +963,7 @@ namespace BralaVio.FightCorpse.Scene
                 _character.isEnmeny = true;
                 _character.NickName = monsterVo.name;
                 ((BralaVio.FightCorpse.Scene.Characters.Monster.MonsterCharacter)_character).AnimationContrl = new BralaVio.FightCorpse.Scene.Animations.Monster.MonsterAnimationCtrl();
-                _character.isShowBirth = (monsterVo.retime > 0) ? true : false;
+                _character.isShowBirth = monsterVo.retime > 0;
                 _character.SwitchWeapon(0);
                 NGUITools.SetLayer(newMonsterGo, LayerMask.NameToLayer("Monster"));
                 //add to dic

@@ -170,7 +170,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 
                 }
 
-                messageStripItem.gameObject.AddComponent<UIEventListener>().onClick = OnShowUserInfo;
+                messageStripItem.AddComponent<UIEventListener>().onClick = OnShowUserInfo;
                 // The row's name holds the uid so that OnShowUserInfo can parse it back. Renaming
                 // the row breaks that lookup.
                 messageStripItem.name = chatVo.uid + "";
@@ -262,8 +262,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
         {
             // Relies on the row name set to the uid in OnReciveChatMessage.
             int uid = int.Parse(button.name);
-            GameObject gameObject = ShowWindow("UserInfoWindow");
-            UserInfoWindow win = gameObject.GetComponent<UserInfoWindow>();
+            UserInfoWindow win = ShowWindow("UserInfoWindow").GetComponent<UserInfoWindow>();
             win.uid = uid;
         }
 

@@ -206,7 +206,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             {
                 // With no city data, the dark background is hidden too, and the item cannot be
                 // clicked.
-                bg.gameObject.SetActive(false);
+                bg.SetActive(false);
                 GetComponent<UIButton>().enabled = false;
                 gameObject.GetComponent<UIEventListener>().onClick = null;
             }

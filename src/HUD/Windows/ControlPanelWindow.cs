@@ -188,18 +188,17 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 player = (PlayerCharacter)SceneManager.Instance.CurrentSence.Player;
             }
             player.SetAutoFlight(isAuto);
-            UIButton btn = btnAutoAttack.GetComponent<UIButton>();
             if (isAuto)
             {
                 btnAutoAttack.transform.FindChild("menual").gameObject.SetActive(false);
                 btnAutoAttack.transform.FindChild("auto").gameObject.SetActive(true);
-                btn.tweenTarget = btnAutoAttack.transform.FindChild("auto").gameObject;
+                btnAutoAttack.tweenTarget = btnAutoAttack.transform.FindChild("auto").gameObject;
             }
             else
             {
                 btnAutoAttack.transform.FindChild("menual").gameObject.SetActive(true);
                 btnAutoAttack.transform.FindChild("auto").gameObject.SetActive(false);
-                btn.tweenTarget = btnAutoAttack.transform.FindChild("menual").gameObject;
+                btnAutoAttack.tweenTarget = btnAutoAttack.transform.FindChild("menual").gameObject;
             }
             isAutoFlight = isAuto;
         }

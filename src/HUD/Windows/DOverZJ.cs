@@ -220,8 +220,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
                         StringBuilder sb = new StringBuilder();
                         sb.Append(LanguageManager.Instance.GetValueByKey("SHE_SHU"));
                         sb.Append(" :[66ff00]");
-                        string speedValue = EquipUtils.MakeEquipPropertyValue(vo.weapon_speed, false);
-                        sb.Append(speedValue);
+                        sb.Append(EquipUtils.MakeEquipPropertyValue(vo.weapon_speed, false));
                         sb.Append(LanguageManager.Instance.GetValueByKey("SHE_SHU_DANWEI") + "[-]");
 						WeapoProArr[j].text = sb.ToString();
 						break;
@@ -304,8 +303,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
                     skillInfoTip = null;
                 }
 				
-                string tSkillId = go.transform.FindChild("labID").GetComponent<UILabel>().text;
-				int skillId = int.Parse(tSkillId);
+				int skillId = int.Parse(go.transform.FindChild("labID").GetComponent<UILabel>().text);
 				SkillVo vo = SkillManager.Instance.GetSkillVOByTypeId(skillId);
 				
                 GameObject sInfoTip = ShowWindow("SkillInfoTip");

@@ -55,7 +55,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             labName.text = LanguageManager.Instance.GetValueByKey("LABLE_281");
             transform.FindChild("Anchor/offset/right/labNow").GetComponent<UILabel>().text = LanguageManager.Instance.GetValueByKey("LABLE_281");
             txtNowLV.text = LanguageManager.Instance.GetValueByKey("LABLE_266");
-            txtNowCD.GetComponent<UILabel>().text = LanguageManager.Instance.GetValueByKey("LABLE_267");
+            txtNowCD.text = LanguageManager.Instance.GetValueByKey("LABLE_267");
             labNowDes.text = LanguageManager.Instance.GetValueByKey("LABLE_269");
             transform.FindChild("Anchor/offset/right/labeNxt").GetComponent<UILabel>().text = LanguageManager.Instance.GetValueByKey("LABLE_270");
             txtNextLV.text = LanguageManager.Instance.GetValueByKey("LABLE_271");
@@ -171,9 +171,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
                     // changes ordering and labels.
                     if (scmd_15010.type != 3)
                     {
-                        var audioVo =
-                                Audio.SoundsManager.Instance.GetAudioVoById(1139);
-                            Audio.AudioManager.Instance.PlaySound(audioVo, gameObject); 
+                        Audio.AudioManager.Instance.PlaySound(Audio.SoundsManager.Instance.GetAudioVoById(1139), gameObject);
                     }
                     else
                     {
@@ -208,7 +206,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 CCMD15303 cmd_15303 = new CCMD15303();
                 cmd_15303.id = selSkill.id;
                 cmd_15303.type = 0;
-                SendDataToServer((ushort)15303, cmd_15303);
+                SendDataToServer(15303, cmd_15303);
             }
         }
         /// <summary>
@@ -221,7 +219,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 CCMD15303 cmd_15303 = new CCMD15303();
                 cmd_15303.id = selSkill.id;
                 cmd_15303.type = 3;
-                SendDataToServer((ushort)15303, cmd_15303);
+                SendDataToServer(15303, cmd_15303);
             }
         }
         /// <summary>
@@ -234,7 +232,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 CCMD15303 cmd_15303 = new CCMD15303();
                 cmd_15303.id = selSkill.id;
                 cmd_15303.type = 1;
-                SendDataToServer((ushort)15303, cmd_15303);
+                SendDataToServer(15303, cmd_15303);
             }
         }
         /// <summary>

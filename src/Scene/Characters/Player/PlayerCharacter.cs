@@ -190,7 +190,7 @@ namespace BralaVio.FightCorpse.Scene.Characters.Player
 			{
 				navMeshAgent = this.gameObject.AddComponent<NavMeshAgent>();
 				navMeshAgent.stoppingDistance = 0;
-				navMeshAgent.speed = (float)RoleManager.Instance.roleBaseInfo.speed;
+				navMeshAgent.speed = RoleManager.Instance.roleBaseInfo.speed;
 				navMeshAgent.angularSpeed = 360;
 				navMeshAgent.acceleration = 80;
 			}
@@ -688,7 +688,7 @@ namespace BralaVio.FightCorpse.Scene.Characters.Player
 
 				// Locking the main attack also sends the stop signal through OnFire, so a held
 				// fire is ended instead of left running under the lock.
-				OnFire((float)TileUtil.STOP_ATTACK);
+				OnFire(TileUtil.STOP_ATTACK);
 			}
 			
 			if((inputType & InputType.ATTACK_JINZHANG) == InputType.ATTACK_JINZHANG)
