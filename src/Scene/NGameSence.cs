@@ -428,22 +428,22 @@ namespace BralaVio.FightCorpse.Scene
                     BrateLix.Scene.VO.BackPack.GoodsBasic basicGood = BrateLix.Scene.BackPack.GoodsListManage.Instance.getBasicGood(partId);
                     switch (basicGood.subtype)
                     {
-                        case 0:
+                        case BralaVio.FightCorpse.VO.Equip.EquipSubtype.BUTTSTOCK:
                             weaponVo.buttstockId = partId;
                             break ;
-                        case 1:
+                        case BralaVio.FightCorpse.VO.Equip.EquipSubtype.FINDERADAPTER:
                             weaponVo.finderAdapterId = partId;
                             break;
-                        case 2:
+                        case BralaVio.FightCorpse.VO.Equip.EquipSubtype.SAGGING:
                             weaponVo.saggingId = partId;
                             break;
-                        case 3:
+                        case BralaVio.FightCorpse.VO.Equip.EquipSubtype.CARTRIDGE:
                             weaponVo.cartridgeId = partId;
                             break;
-                        case 4:
+                        case BralaVio.FightCorpse.VO.Equip.EquipSubtype.MUFFLER:
                             weaponVo.mufflerId = partId;
                             break;
-                        case 5:
+                        case BralaVio.FightCorpse.VO.Equip.EquipSubtype.GUARDTIMBER:
                             weaponVo.guardTimberId = partId;
                             break;
                     }

@@ -8,6 +8,7 @@ using BrateLix.Scene.Map;
 using BrateLix.Scene.VO;
 using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.Scene.Characters.Player;
+using BralaVio.FightCorpse.Scene.Drop;
 using BrateLix.Scene.VO.map;
 using BralaVio.FightCorpse.Utils;
 using System.Collections.Generic;
@@ -144,19 +145,19 @@ namespace BralaVio.FightCorpse.HUD.Windows
 
                 switch (SceneManager.Instance.CurFubenLevel)
                 {
-                    case 1:
+                    case MapLevelType.EASY:
                         if (map.status_1 > 1)
                         {
                             isPass = true;
                         }
                         break;
-                    case 2:
+                    case MapLevelType.MIDDLE:
                         if (map.status_2 > 1)
                         {
                             isPass = true;
                         }
                         break;
-                    case 3:
+                    case MapLevelType.HARD:
                         if (map.status_3 > 1)
                         {
                             isPass = true;
@@ -270,10 +271,10 @@ namespace BralaVio.FightCorpse.HUD.Windows
                     curNum = itemVo.num;
                     switch (itemVo.type)
                     {
-                        case 1://金币
+                        case (int)DropItemTypeEnum.GOLD://金币
                             gold += curNum;
                             break;
-                        case 6: //物品
+                        case (int)DropItemTypeEnum.ITEM: //物品
                             num += curNum;
                             break;
                     }
@@ -284,7 +285,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             labGoodsNum.text = num.ToString();
 
             // The fly-to-counter effect plays only for gold and goods drops.
-            if (vo.type == 1 || vo.type == 6)
+            if (vo.type == (int)DropItemTypeEnum.GOLD || vo.type == (int)DropItemTypeEnum.ITEM)
             {
                 PopGoodsItem popGoods = InstantiateHUDObject("PopGoodsItem").GetComponent<PopGoodsItem>();
                 popGoods.transform.parent = effectAnchor.transform;
@@ -296,11 +297,11 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 ValueItem curValue = null;
                 switch (vo.type)
                 {
-                    case 1:
+                    case (int)DropItemTypeEnum.GOLD:
                         curPos = goldIcon.transform.position;
                         curValue = goldIcon.transform.parent.GetComponent<ValueItem>();
                         break;
-                    case 6:
+                    case (int)DropItemTypeEnum.ITEM:
                         curPos = boxIcon.transform.position;
                         curValue = boxIcon.transform.parent.GetComponent<ValueItem>();
                         break;
