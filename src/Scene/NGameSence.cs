@@ -92,7 +92,7 @@ namespace BralaVio.FightCorpse.Scene
 
         }
 
-        private List<BralaVio.FightCorpse.VO.Equip.WeaponDropVO> tryWeaponDic = new List<BralaVio.FightCorpse.VO.Equip.WeaponDropVO>();
+        private List<BralaVio.FightCorpse.VO.Equip.WeaponDropVO> tryWeaponList = new List<BralaVio.FightCorpse.VO.Equip.WeaponDropVO>();
 
         public int CurMonsterTimes
         {
@@ -464,10 +464,10 @@ namespace BralaVio.FightCorpse.Scene
             {
                 dropVO.skill_Id = BrateLix.Scene.Skill.SkillManager.Instance.GetZBSkillByRandom();
             }
-            // The id is the index in tryWeaponDic. Entries are only ever appended, so
-            // tryWeaponDic[id] in TryWeaponDrop finds this entry.
-            dropVO.id = this.tryWeaponDic.Count;
-            this.tryWeaponDic.Add(dropVO);
+            // The id is the index in tryWeaponList. Entries are only ever appended, so
+            // tryWeaponList[id] in TryWeaponDrop finds this entry.
+            dropVO.id = this.tryWeaponList.Count;
+            this.tryWeaponList.Add(dropVO);
         }
 
         /// <summary>
@@ -476,7 +476,7 @@ namespace BralaVio.FightCorpse.Scene
         /// <param name="position"></param>
         public override void WeaponDrop(Vector3 position, int type)
         {
-            foreach (BralaVio.FightCorpse.VO.Equip.WeaponDropVO dropVO in this.tryWeaponDic)
+            foreach (BralaVio.FightCorpse.VO.Equip.WeaponDropVO dropVO in this.tryWeaponList)
             {
                 // Status 0 marks a drop not yet placed. Each death of a type 6 or 7 monster places
                 // at most one matching drop, and placed drops get status 1, so each pre-built drop
@@ -520,7 +520,7 @@ namespace BralaVio.FightCorpse.Scene
         /// <param name="id"></param>
         public override void TryWeaponDrop(int id)
         {
-            BralaVio.FightCorpse.VO.Equip.WeaponDropVO dropVO = this.tryWeaponDic[id];
+            BralaVio.FightCorpse.VO.Equip.WeaponDropVO dropVO = this.tryWeaponList[id];
             if (dropVO.type == 6)
             {
                 BrateLix.Scene.VO.Player.PlayerBaseVo temp = BrateLix.Scene.Characters.RoleManager.Instance.CloneMainProperties();
@@ -1430,11 +1430,11 @@ namespace BralaVio.FightCorpse.Scene
         /// </summary>
         private void ClearRobot()
         {
-            foreach (BrateLix.Scene.Characters.Character chatacter in this._robotDic.Values)
+            foreach (BrateLix.Scene.Characters.Character character in this._robotDic.Values)
             {
-                if (chatacter != null)
+                if (character != null)
                 {
-                    chatacter.Destroy();
+                    character.Destroy();
                 }
             }
             this._robotDic.Clear();

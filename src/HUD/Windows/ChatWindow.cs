@@ -152,21 +152,21 @@ namespace BralaVio.FightCorpse.HUD.Windows
         {
 
             GameObject messageStripItem = ResourcesManager.Instance.InstantiateHUDObject("MessageItem");
-            Transform transform = messageStripItem.transform;
+            Transform itemTransform = messageStripItem.transform;
 
-            UILabel missageLable = transform.FindChild("Labmessage").GetComponent<UILabel>();
-            GameObject goodsContent = transform.FindChild("goods").gameObject;
+            UILabel messageLabel = itemTransform.FindChild("Labmessage").GetComponent<UILabel>();
+            GameObject goodsContent = itemTransform.FindChild("goods").gameObject;
             if (chatVo.type == 1)
             {
                 if (chatVo.vip > 0)
                 {
                     // The VIP tag is added only for a VIP level above zero. Square-bracket codes
                     // are NGUI colour markup, and [-] ends the colour.
-                    missageLable.text = "[4fe6f7]" + chatVo.nickname + "[-][ffff00][VIP" + chatVo.vip + "][-]:" + chatVo.content;
+                    messageLabel.text = "[4fe6f7]" + chatVo.nickname + "[-][ffff00][VIP" + chatVo.vip + "][-]:" + chatVo.content;
                 }
                 else
                 {
-                    missageLable.text = "[4fe6f7]" + chatVo.nickname + "[-]:" + chatVo.content;
+                    messageLabel.text = "[4fe6f7]" + chatVo.nickname + "[-]:" + chatVo.content;
 
                 }
 
@@ -179,8 +179,8 @@ namespace BralaVio.FightCorpse.HUD.Windows
             else if (chatVo.type == 0)
             {
 
-                missageLable.text = chatVo.content;
-                missageLable.color = Color.white;
+                messageLabel.text = chatVo.content;
+                messageLabel.color = Color.white;
                 // goodsinfo is expected as "goodsId|itemId". A string with no '|' leaves the goods
                 // panel shown with no data filled in.
                 if (chatVo.goodsinfo != string.Empty)
@@ -218,17 +218,17 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 }
             }
 
-            transform.FindChild("labTime").GetComponent<UILabel>().text = string.Empty;
+            itemTransform.FindChild("labTime").GetComponent<UILabel>().text = string.Empty;
 
             // Lets drags on the row scroll the list, so the rows do not swallow scroll gestures.
             messageStripItem.AddComponent<UIDragScrollView>().scrollView = messageList;
 
-            transform.parent = messageContent.transform;
-            transform.localPosition = Vector3.zero;
-            transform.localScale = Vector3.one;
+            itemTransform.parent = messageContent.transform;
+            itemTransform.localPosition = Vector3.zero;
+            itemTransform.localScale = Vector3.one;
             // Rows must use the table's layer to be drawn by its UI camera.
-            NGUITools.SetLayer(messageStripItem, transform.parent.gameObject.layer);
-            NGUITools.SetChildLayer(messageStripItem.transform, transform.parent.gameObject.layer);
+            NGUITools.SetLayer(messageStripItem, itemTransform.parent.gameObject.layer);
+            NGUITools.SetChildLayer(messageStripItem.transform, itemTransform.parent.gameObject.layer);
             messageContent.repositionNow = true;
             messageCount++;
             // After 8 rows, each new row shifts the view up 50 units to follow the latest line.

@@ -61,14 +61,14 @@ namespace BralaVio.FightCorpse.HUD.Windows
         }
 
         /// <summary>
-        /// isFinger turns true once any map in the mode has status above 0 (unlocked), and isPass
+        /// isUnlocked turns true once any map in the mode has status above 0 (unlocked), and isPass
         /// once any has status above 1 (cleared). Stars are the minimum over maps from the first
         /// unlocked map on, starting at 3. An unlocked but uncleared map drops stars to 0.
         /// </summary>
         private void SetData(CityVO vo)
         {
             cityVO = vo;
-            bool isFinger = false;
+            bool isUnlocked = false;
             bool isPass = false;
             int star = 3;
 
@@ -82,7 +82,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
                         case 1:
                             if (map.status_1 > 0)
                             {
-                                isFinger = true;
+                                isUnlocked = true;
                             }
 
                             if (map.status_1 > 1)
@@ -93,7 +93,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
                         case 2:
                             if (map.status_2 > 0)
                             {
-                                isFinger = true;
+                                isUnlocked = true;
                             }
 
                             if (map.status_2 > 1)
@@ -104,7 +104,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
                         case 3:
                             if (map.status_3 > 0)
                             {
-                                isFinger = true;
+                                isUnlocked = true;
                             }
 
                             if (map.status_3 > 1)
@@ -116,7 +116,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 
                     // Both flags stay set once true, so later maps are judged by stars alone. For
                     // example, stars of 3, 2 and 3 give 2.
-                    if (isFinger)
+                    if (isUnlocked)
                     {
                         if (isPass)
                         {
@@ -155,7 +155,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 labName.text = cityVO.name;
 
                 // The lock text replaces the city name, but the city stays clickable here. Locking
-                // it still depends on isFinger further down.
+                // it still depends on isUnlocked further down.
                 if (cityVO.id == s_cityId)
                 {
                     cityVO.IsSpecCity = true;
@@ -177,7 +177,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 {
                     starArr[i].spriteName = "winstar02";
                 }
-                if (!isFinger)
+                if (!isUnlocked)
                 {
                     bg.SetActive(true);
                     GetComponent<UIButton>().enabled = false;

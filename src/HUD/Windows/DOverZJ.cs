@@ -155,11 +155,11 @@ namespace BralaVio.FightCorpse.HUD.Windows
 			EquipVO vo = EquipUtils.CalculateEquipProperties(weaponItem.goods_id, weaponStar);
 			
 			for(int i=0;i<DropItem.items.Count;i++){
-				ItemVO item2 = DropItem.items[i];
+				ItemVO item = DropItem.items[i];
 				if(i>0){
-					DaoJuList[i-1].transform.FindChild("icon").GetComponent<UITexture>().mainTexture = ResourcesManager.Instance.LoadGoodsIcon(item2.icon);
-					DaoJuList[i-1].transform.FindChild("labCount").GetComponent<UILabel>().text = "x"+item2.num;
-					DaoJuList[i-1].name = item2.goods_id.ToString();
+					DaoJuList[i-1].transform.FindChild("icon").GetComponent<UITexture>().mainTexture = ResourcesManager.Instance.LoadGoodsIcon(item.icon);
+					DaoJuList[i-1].transform.FindChild("labCount").GetComponent<UILabel>().text = "x"+item.num;
+					DaoJuList[i-1].name = item.goods_id.ToString();
 					DaoJuList[i-1].AddComponent<UIEventListener>().onClick = this.ShowGoodsInfo;
 				}
 			}
@@ -248,10 +248,10 @@ namespace BralaVio.FightCorpse.HUD.Windows
             
 			if(isShowAnimation){
 				TweenScale.Begin(gunResource, 0.3f, new Vector3(350, 350, 350));
-				Invoke("ShowStart",0.3f);
+				Invoke("ShowStar",0.3f);
 			}else{
 				TweenScale.Begin(gunResource, 0f, new Vector3(350, 350, 350));
-				ShowStart();
+				ShowStar();
 			}
 			SetEeffctRenderQueue(this.gameObject);
 		}
@@ -322,7 +322,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             }
         }
 		
-		private void ShowStart(){
+		private void ShowStar(){
 			if(curStarIndex<weaponStar){
 				curStarIndex++;
 				GameObject newStar = ResourcesManager.Instance.InstantiateEffect("QHxingxing", Vector3.zero);
@@ -333,9 +333,9 @@ namespace BralaVio.FightCorpse.HUD.Windows
 				newStar.transform.localPosition = new Vector3(0.27f*(curStarIndex-1),0.5f,0);
 				SetEeffctRenderQueue(newStar);
 				if(isShowAnimation){
-					Invoke("ShowStart",0.2f);
+					Invoke("ShowStar",0.2f);
 				}else{
-					ShowStart();
+					ShowStar();
 				}
 			}else{
                 if (isShowAnimation) {

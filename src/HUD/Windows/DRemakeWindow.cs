@@ -117,8 +117,8 @@ namespace BralaVio.FightCorpse.HUD.Windows
 			index = int.Parse(go.name.Substring(4,1));
 			
 			if(index != pos){
-				ChanageUI(cardGoItems[index],dropItem.items[pos],true);
-				ChanageUI(cardGoItems[pos],dropItem.items[index],false);
+				ChangeUI(cardGoItems[index],dropItem.items[pos],true);
+				ChangeUI(cardGoItems[pos],dropItem.items[index],false);
 			}else
 				JustOpen(cardGoItems[pos],true);
 			
@@ -130,7 +130,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 		}
 		
 		
-		private void ChanageUI(Transform trans,ItemVO vo,bool isopen){
+		private void ChangeUI(Transform trans,ItemVO vo,bool isopen){
 			UITexture tex = trans.FindChild("goods").GetComponent<UITexture>();
 			UILabel label = trans.FindChild("labGet").GetComponent<UILabel>();
 			

@@ -310,7 +310,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 txtNeedGold2.text = txtNeedGold.text;
 
                 //全升级需要的金币
-                int tatalGold = 0;
+                int totalGold = 0;
                 // Sums levels from current+1 up to player level+1. Example: skill 3, player 5 sums
                 // levels 4, 5 and 6.
                 for (int lvl = selSkill.level; lvl < RoleManager.Instance.roleBaseInfo.level + 1; lvl++)
@@ -318,11 +318,11 @@ namespace BralaVio.FightCorpse.HUD.Windows
                     levVO = SkillManager.Instance.GetLevelVo(selSkill, lvl + 1);
                     if (levVO != null)
                     {
-                        int tamp = Mathf.CeilToInt(levVO.gold / 200f);
-                        tamp = tamp >= 1 ? tamp : 1;
-                        tatalGold += tamp;
+                        int gold = Mathf.CeilToInt(levVO.gold / 200f);
+                        gold = gold >= 1 ? gold : 1;
+                        totalGold += gold;
 
-                        txtNeedGold2.text = tatalGold.ToString();
+                        txtNeedGold2.text = totalGold.ToString();
                     }
                 }
 

@@ -95,7 +95,7 @@ namespace BralaVio.FightCorpse.Scene.Characters.Player
 			}
 		}
 	    //表示射击过高频子弹了
-		bool shutting;
+		bool shooting;
 		//换弹夹
 		bool isChangeClip = false;
 		//表示停火状态
@@ -344,17 +344,17 @@ namespace BralaVio.FightCorpse.Scene.Characters.Player
 			// Starting distance only needs to exceed the 30-unit search radius, so the first valid
 			// monster always wins.
 			float curTarDis = 1000;	//1000绝对是个大数
-			GameObject playerGo = null;
+			GameObject targetGo = null;
 			foreach (Collider c in targetList) 
 			{
 				float distance = Vector3.Distance(c.transform.position, this.transform.position);
 				if(distance < curTarDis)
 				{
-					playerGo = c.transform.gameObject;
+					targetGo = c.transform.gameObject;
 
-					if(playerGo.tag == "Monster") 
+					if(targetGo.tag == "Monster") 
 					{
-						Character tempTarget = playerGo.GetComponent<CharacterTran>().character;
+						Character tempTarget = targetGo.GetComponent<CharacterTran>().character;
 
 						// Dead or still-spawning monsters are skipped, so the target chosen so far
 						// is kept and a farther valid monster can still be picked afterwards.
@@ -404,13 +404,13 @@ namespace BralaVio.FightCorpse.Scene.Characters.Player
 				return;
 			}
 
-			int tango = (int)rote;
+			int angle = (int)rote;
 		
 			mCharacterMoveState.attackRote = isLockTarget;
 
 			mCharacterMoveState.AttackRoteTo(rote);
 
-			if(tango != TileUtil.STOP_ATTACK)
+			if(angle != TileUtil.STOP_ATTACK)
 			{
 				isStoped = false;
 				// Firing halves movement speed, for example a base of 6 becomes 3. StopFire and
@@ -430,9 +430,9 @@ namespace BralaVio.FightCorpse.Scene.Characters.Player
 						{
 				            // For weapon type 101 a shot may start only when no skill action is
 				            // playing. Every other type passes this check.
-				            shutting = weaponType != 101 || !_skillAct.playing;
+				            shooting = weaponType != 101 || !_skillAct.playing;
 				            //射击过了高频子弹后，直接退出
-				            if (shutting && _bulletSpeed <= Time.time - _fireTime) 
+				            if (shooting && _bulletSpeed <= Time.time - _fireTime) 
 							{
 				                // With an empty clip the reload starts only when no action is
 				                // playing, and isUpGun is cleared so the gun is raised again after
@@ -1031,8 +1031,8 @@ namespace BralaVio.FightCorpse.Scene.Characters.Player
 				else 
 				{
 					//冲锋枪过于高频射击后，退出
-					shutting = weaponType != 101 || !_skillAct.playing;
-					if (shutting && _bulletSpeed <= Time.time - _fireTime) 
+					shooting = weaponType != 101 || !_skillAct.playing;
+					if (shooting && _bulletSpeed <= Time.time - _fireTime) 
 					{
 						_fireTime = Time.time;
 
