@@ -40,7 +40,7 @@ public class ChatTests : GameTest
         HomeInfoWindow home = Game.Find("HomeInfoWindow").GetComponent<HomeInfoWindow>();
         Assert.Equal(ChatManager.Instance.messageList.Count, chat.messageContent.transform.childCount);
         Assert.Equal("Welcome! Be polite in chat.", Text(Row(1)));
-        Assert.Equal(2f, home.noticeIntavel);
+        Assert.Equal(2f, home.noticeInterval);
 
         Assert.Equal("[4fe6f7]Hunter[-]:hello", Send("  hello "));
         Assert.Equal("", chat.txtMessage.value);
@@ -57,7 +57,7 @@ public class ChatTests : GameTest
 
         chat.Close();
         Game.Run(0.02f);
-        Assert.Equal(6f, home.noticeIntavel);
+        Assert.Equal(6f, home.noticeInterval);
         int count = ChatManager.Instance.messageList.Count;
         ChatManager.Instance.SendMessage("later", MessageType.PUBLIC);
         Game.Run(0.1f);

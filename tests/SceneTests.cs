@@ -48,7 +48,7 @@ public class SceneTests : GameTest
     static NGameSence BossIntro()
     {
         NGameSence scene = Enter(102);
-        scene.StoAllAI(true);
+        scene.StopAllAI(true);
         ClearWave(scene);
         for (int i = 0; i < 100 && GameObject.Find("BoosAppearPanel") == null; i++)
         {
@@ -112,7 +112,7 @@ public class SceneTests : GameTest
     public void NextWaveComesOnceLiveCountFallsToLeastMonster()
     {
         NGameSence scene = Enter(101);
-        scene.StoAllAI(true);
+        scene.StopAllAI(true);
         Game.Run(5);
         // wave 1: three raiders and a gunrunner, leastMonster 1; the crate (wave 0) is not counted
         List<Character> wave = new List<Character>(Monsters(scene).Values);
@@ -135,7 +135,7 @@ public class SceneTests : GameTest
         lock1.transform.parent = door.transform;
         lock1.transform.position = new Vector3(30, 0, 20);
         NGameSence scene = Enter(101);
-        scene.StoAllAI(true);
+        scene.StopAllAI(true);
         ClearWave(scene);
         Assert.False(scene.CanNextArea);
         ClearWave(scene);
@@ -157,7 +157,7 @@ public class SceneTests : GameTest
     public void ArrowAimsAtTheNearestFarMonster()
     {
         NGameSence scene = Enter(101);
-        scene.StoAllAI(true);
+        scene.StopAllAI(true);
         Game.Run(2.5f);
         List<Character> monsters = new List<Character>(Monsters(scene).Values);
         Vector3 player = scene.Player.tr.position;

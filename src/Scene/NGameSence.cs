@@ -185,7 +185,7 @@ namespace BralaVio.FightCorpse.Scene
             this.InitInfo();
 
             // AI is released at load. BossAppear stops it again while the boss intro plays.
-            StoAllAI(false);
+            StopAllAI(false);
             if (this.mControlPanelWindow.gameObject.activeInHierarchy)
             {
                 BralaVio.FightCorpse.Audio.AudioManager.Instance.PlaySound(BralaVio.FightCorpse.Audio.SoundsManager.Instance.GetAudioVoById(this._curMapVO.bgSound), this.mControlPanelWindow.gameObject);
@@ -303,7 +303,7 @@ namespace BralaVio.FightCorpse.Scene
                     {
                         NGUITools.SetLayer(this._player.gameObject, LayerMask.NameToLayer("DH"));
                     }
-                    StoAllAI(true);
+                    StopAllAI(true);
                 }
             }
             else
@@ -323,7 +323,7 @@ namespace BralaVio.FightCorpse.Scene
                     {
                         NGUITools.SetLayer(this._player.gameObject, LayerMask.NameToLayer("Player"));
                     }
-                    StoAllAI(false);
+                    StopAllAI(false);
                 }
             }
         }
@@ -363,7 +363,7 @@ namespace BralaVio.FightCorpse.Scene
             this.mControlPanelWindow.SetAutoFlight(isAuto);
         }
 
-        public override void StoAllAI(bool isStop)
+        public override void StopAllAI(bool isStop)
         {
             BralaVio.FightCorpse.Scene.State.BaseAIController.isStop = isStop;
         }
@@ -499,7 +499,7 @@ namespace BralaVio.FightCorpse.Scene
                         // the ground.
                         if (BralaVio.FightCorpse.Scene.NewStep.NewStepManager.Instance.CheckNewStep("50", true))
                         {
-                            this.StoAllAI(true);
+                            this.StopAllAI(true);
                         }
                         break;
                     }

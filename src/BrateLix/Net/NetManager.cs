@@ -29,7 +29,7 @@ namespace BrateLix.Net
         /// <summary>
         /// 公告的请求间隔（秒）
         /// </summary>
-        public float NOTICE_TIME_INTVAL = 6;
+        public float NOTICE_TIME_INTERVAL = 6;
 
         private List<KeyValuePair<int, BaseCommand>> receivedList = new List<KeyValuePair<int, BaseCommand>>();
 

@@ -91,7 +91,7 @@ namespace BrateLix.Scene
         public virtual void ReEnterScence() { }
         public virtual void ShowBossEffect(bool isShow) { }
         public virtual void SetAutoFlight(bool isAuto) { }
-        public virtual void StoAllAI(bool isStop) { }
+        public virtual void StopAllAI(bool isStop) { }
         public virtual void WeaponDrop(Vector3 position, int type) { }
         public virtual void TryWeaponDrop(int id) { }
         public virtual void ReStoreWeapon() { }

@@ -93,10 +93,10 @@ namespace BralaVio.FightCorpse.HUD.Windows
             homeInfoWindow = UnityEngine.Object.FindObjectOfType(typeof(HomeInfoWindow)) as HomeInfoWindow;
             // While chat is open, notices are polled four times as often, with a 2 second floor.
             // For example, an interval of 6 gives 1, which is raised to 2.
-            homeInfoWindow.noticeIntavel = Mathf.FloorToInt(NetManager.Instance.NOTICE_TIME_INTVAL / 4);
-            if (homeInfoWindow.noticeIntavel < 2.0f)
+            homeInfoWindow.noticeInterval = Mathf.FloorToInt(NetManager.Instance.NOTICE_TIME_INTERVAL / 4);
+            if (homeInfoWindow.noticeInterval < 2.0f)
             {
-                homeInfoWindow.noticeIntavel = 2.0f;
+                homeInfoWindow.noticeInterval = 2.0f;
             }
             homeInfoWindow.GetAllNotice();
         }
@@ -244,7 +244,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             // Filtering comes before the empty check, so text that is only whitespace is dropped.
             // The 50-character cap applies to the filtered text.
             string mText = txtMessage.value.Trim();
-            WordFilter.Instance.SourctText = mText;
+            WordFilter.Instance.SourceText = mText;
             mText = WordFilter.Instance.Filter('*');
             if (mText == string.Empty)
             {
@@ -299,7 +299,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
         public override void OnClose(GameObject button)
         {
             // Restores the normal notice polling interval before unsubscribing.
-            homeInfoWindow.noticeIntavel = NetManager.Instance.NOTICE_TIME_INTVAL;
+            homeInfoWindow.noticeInterval = NetManager.Instance.NOTICE_TIME_INTERVAL;
 
             NetManager.Instance.OnReceiveServerData -= OnReceiveServerData;
             ChatManager.Instance.OnReciveChatMessageDelegateEvent -= OnReciveChatMessage;

@@ -70,12 +70,12 @@ namespace BralaVio.FightCorpse.HUD.Windows
 			base.OnStart();
 			
 			if(qinahuacg_cg != null)
-				SetEeffctRenderQueue(qinahuacg_cg.transform.parent.gameObject);
+				SetEffectRenderQueue(qinahuacg_cg.transform.parent.gameObject);
 			
 			Vector3 v = this.transform.localPosition;
 			v.z = -600;
 			this.transform.localPosition = v;
-	        BrateLix.Scene.SceneManager.Instance.CurrentSence.StoAllAI(true);
+	        BrateLix.Scene.SceneManager.Instance.CurrentSence.StopAllAI(true);
 			
 			//设置初始参数//
 			this.closeBtn.transform.localPosition = new Vector3(1000,0,0);
@@ -105,7 +105,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 				isShowAnimation = false;
 				InitUI();
 			}
-		 BrateLix.Scene.SceneManager.Instance.CurrentSence.StoAllAI(true);
+		 BrateLix.Scene.SceneManager.Instance.CurrentSence.StopAllAI(true);
 		}
 		
 		public override void OnShowAnimationEnd()
@@ -253,7 +253,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 				TweenScale.Begin(gunResource, 0f, new Vector3(350, 350, 350));
 				ShowStar();
 			}
-			SetEeffctRenderQueue(this.gameObject);
+			SetEffectRenderQueue(this.gameObject);
 		}
 		
 		
@@ -331,7 +331,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 				newStar.transform.parent = newStarCotent.transform;
 				newStar.transform.localScale = Vector3.one;
 				newStar.transform.localPosition = new Vector3(0.27f*(curStarIndex-1),0.5f,0);
-				SetEeffctRenderQueue(newStar);
+				SetEffectRenderQueue(newStar);
 				if(isShowAnimation){
 					Invoke("ShowStar",0.2f);
 				}else{
@@ -385,7 +385,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 			if(newStarCotent != null)
 				GameObject.Destroy(newStarCotent);
 			
-			BrateLix.Scene.SceneManager.Instance.CurrentSence.StoAllAI(false);
+			BrateLix.Scene.SceneManager.Instance.CurrentSence.StopAllAI(false);
 			
 			base.OnClose(button);
 		}

@@ -50,7 +50,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 			
 			base.OnStart();
 			if(qinahuacg_cg != null)
-				SetEeffctRenderQueue(qinahuacg_cg.transform.parent.gameObject);
+				SetEffectRenderQueue(qinahuacg_cg.transform.parent.gameObject);
 			
 			labGet.SetActive(false);
 			labPay.SetActive(true);
@@ -264,7 +264,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 		private void tClose()
 		{
 			FuBenEndTimerWin.Instance.ShowFightOverPanel();
-			BrateLix.Scene.SceneManager.Instance.CurrentSence.StoAllAI(false);
+			BrateLix.Scene.SceneManager.Instance.CurrentSence.StopAllAI(false);
 			Close();
 		}
 		

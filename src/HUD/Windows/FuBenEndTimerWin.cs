@@ -57,7 +57,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
                     map.star_3 = Mathf.Max(map.star_3, star);
                     break;
             }
-            SceneManager.Instance.CurrentSence.StoAllAI(true);
+            SceneManager.Instance.CurrentSence.StopAllAI(true);
             Invoke("ShowRemake", 1.5f);
         }
 

@@ -6,17 +6,17 @@ using BrateLix.Scene.Chat;
 namespace BralaVio.FightCorpse.HUD.Windows
 {
     /// <summary>
-    /// 主界面信息栏：打开期间每 noticeIntavel 秒请求一次公告
+    /// 主界面信息栏：打开期间每 noticeInterval 秒请求一次公告
     /// </summary>
     public class HomeInfoWindow : BaseWindow
     {
-        public float noticeIntavel;
+        public float noticeInterval;
 
         private float lastNoticeTime;
 
         public override void Initialize()
         {
-            noticeIntavel = NetManager.Instance.NOTICE_TIME_INTVAL;
+            noticeInterval = NetManager.Instance.NOTICE_TIME_INTERVAL;
             GetAllNotice();
             base.Initialize();
         }
@@ -29,7 +29,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 
         private void Update()
         {
-            if (Time.time - lastNoticeTime >= noticeIntavel)
+            if (Time.time - lastNoticeTime >= noticeInterval)
             {
                 GetAllNotice();
             }

@@ -99,14 +99,14 @@ namespace BrateLix.HUD.Windows
             effect.name = effectName;
             effect.transform.parent = transform;
             effect.transform.localPosition = Vector3.zero;
-            SetEeffctRenderQueue(effect);
+            SetEffectRenderQueue(effect);
             return effect;
         }
 
         /// <summary>
         /// 特效显示在窗口之上
         /// </summary>
-        public void SetEeffctRenderQueue(GameObject go)
+        public void SetEffectRenderQueue(GameObject go)
         {
             foreach (Renderer render in go.GetComponentsInChildren<Renderer>())
             {

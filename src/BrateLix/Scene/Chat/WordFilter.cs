@@ -27,16 +27,16 @@ namespace BrateLix.Scene.Chat
             }
         }
 
-        public string SourctText;
+        public string SourceText;
 
         private List<BannedWordVO> words = ResourcesManager.Instance.LoadTable<BannedWordVO>("BannedWord");
 
         /// <summary>
-        /// 把 SourctText 中的每个屏蔽字替换为等长的 replaceChar
+        /// 把 SourceText 中的每个屏蔽字替换为等长的 replaceChar
         /// </summary>
         public string Filter(char replaceChar)
         {
-            string text = SourctText;
+            string text = SourceText;
             foreach (BannedWordVO vo in words)
             {
                 text = text.Replace(vo.word, new string(replaceChar, vo.word.Length));
