@@ -71,11 +71,11 @@ public class TrialTests : GameTest
         return list;
     }
 
-    private static DOverZJ TimeUp()
+    private static BuyTryWeaponWindow TimeUp()
     {
         Game.Find("TryWeaponTimer(Clone)").GetComponent<TryWeaponTimer>().time = 0.05f;
         Game.Run(0.5f);
-        return Game.Find("BuyTryWeapon").GetComponent<DOverZJ>();
+        return Game.Find("BuyTryWeapon").GetComponent<BuyTryWeaponWindow>();
     }
 
     [Fact]
@@ -91,7 +91,7 @@ public class TrialTests : GameTest
 
         Game.Click("ControlPanelWindow/btnTryWeapon");
         Game.Run(0.1f);
-        DOverZJ dialog = Game.Find("BuyTryWeapon").GetComponent<DOverZJ>();
+        BuyTryWeaponWindow dialog = Game.Find("BuyTryWeapon").GetComponent<BuyTryWeaponWindow>();
         Assert.Equal("SCAR-H", dialog.labWeaponName.text);
         // body at star 3, parts at star 3 - 2
         Assert.Equal("Attack:[66ff00]206[-]", dialog.WeapoProArr[0].text);
@@ -117,7 +117,7 @@ public class TrialTests : GameTest
     public void TimeUpThenClosingGivesTheMainWeaponBack()
     {
         PickUp();
-        DOverZJ dialog = TimeUp();
+        BuyTryWeaponWindow dialog = TimeUp();
         Assert.Equal("Close it and the trial weapon is gone", dialog.labMessge.text);
         dialog.Close();
         Game.Run(0.1f);
@@ -132,7 +132,7 @@ public class TrialTests : GameTest
         int items = GameServer.Instance.items.Count;
         int gold = GameServer.Instance.role.gold;
         Character player = SceneManager.Instance.CurrentSence.Player;
-        DOverZJ dialog = TimeUp();
+        BuyTryWeaponWindow dialog = TimeUp();
         Game.Click("BuyTryWeapon/btnPay");
         Game.Run(0.1f);
         Assert.True(dialog != null);
@@ -157,7 +157,7 @@ public class TrialTests : GameTest
     [Fact]
     public void OpenedAloneItTakesDrop10014AndAnimatesIn()
     {
-        DOverZJ dialog = HUDManager.Instance.ShowWindow("BuyTryWeapon").GetComponent<DOverZJ>();
+        BuyTryWeaponWindow dialog = HUDManager.Instance.ShowWindow("BuyTryWeapon").GetComponent<BuyTryWeaponWindow>();
         Game.Run(0.1f);
         Assert.Equal("", dialog.labWeaponName.text);
         Game.Run(0.5f);

@@ -1118,7 +1118,7 @@ namespace BralaVio.FightCorpse.Scene
         /** 显示购买试用武器 **/
         private void ShowBuyTryWeapon()
         {
-            BralaVio.FightCorpse.HUD.Windows.DOverZJ dialog = this.ShowWindow("BuyTryWeapon").GetComponent<BralaVio.FightCorpse.HUD.Windows.DOverZJ>();
+            BralaVio.FightCorpse.HUD.Windows.BuyTryWeaponWindow dialog = this.ShowWindow("BuyTryWeapon").GetComponent<BralaVio.FightCorpse.HUD.Windows.BuyTryWeaponWindow>();
             dialog.DropItem = this.curTryWeapon.DropItem;
             dialog.OnCloseEvent = this.BuyTryWeaponClose;
             dialog.OnOKEvent = this.OnBuyTryWeapon;

@@ -362,7 +362,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 
         private void OnShowWeaponTryWindow(GameObject go)
         {
-            DOverZJ win = ShowWindow("BuyTryWeapon").GetComponent<DOverZJ>();
+            BuyTryWeaponWindow win = ShowWindow("BuyTryWeapon").GetComponent<BuyTryWeaponWindow>();
             win.DropItem = curTryWeapon.DropItem;
             win.OnOKEvent = OnBuyTryWeaponSuccess;
         }

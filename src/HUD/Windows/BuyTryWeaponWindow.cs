@@ -25,7 +25,7 @@ using BrateLix.Scene.VO.Skill;
 
 namespace BralaVio.FightCorpse.HUD.Windows
 {
-	public class DOverZJ:BaseWindow
+	public class BuyTryWeaponWindow:BaseWindow
 	{
 		private const int dropId = 10014;
 		
