@@ -32,7 +32,7 @@ static class Program
                     case "type": if (go != null) go.GetComponent<UIInput>().value = line.TrimStart().Split(new char[] { ' ' }, 3)[2]; Console.WriteLine(Did("typed into", a[1], go != null)); break;
                     case "wait": PlayerLoop.Run(Number(a[1])); Console.WriteLine("waited " + a[1] + "s"); break;
                     case "show": if (go != null) Show(go.transform, ""); else Console.WriteLine("no object " + a[1]); break;
-                    case "call": Call(a[1] == "scene" ? new object[] { SceneManager.Instance.CurrentSence } : go != null ? (object[])go.GetComponents<MonoBehaviour>() : new object[0], a); break;
+                    case "call": Call(a[1] == "scene" ? new object[] { SceneManager.Instance.CurrentSence } : go != null ? go.GetComponents<MonoBehaviour>() : new object[0], a); break;
                     default: Console.WriteLine("unknown command " + a[0]); break;
                 }
                 if (a[0] != "show" && a[0] != "wait") PlayerLoop.Step();

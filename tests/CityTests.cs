@@ -47,9 +47,9 @@ public class CityTests : GameTest
         Assert.Equal("winstar02 winstar02 winstar02", Stars(city));
     }
 
-    private static string Stars(CityItem city)
+    private static string Stars(CityItem item)
     {
-        return string.Join(" ", Array.ConvertAll(city.starArr, delegate(UISprite s) { return s.spriteName; }));
+        return string.Join(" ", Array.ConvertAll(item.starArr, delegate(UISprite s) { return s.spriteName; }));
     }
 
     private static MapVO Map(int status, int star)
@@ -62,9 +62,9 @@ public class CityTests : GameTest
 
     private static CityVO City(params MapVO[] maps)
     {
-        CityVO city = new CityVO();
-        city.name = "test";
-        city.maps.AddRange(maps);
-        return city;
+        CityVO vo = new CityVO();
+        vo.name = "test";
+        vo.maps.AddRange(maps);
+        return vo;
     }
 }

@@ -13,7 +13,7 @@ public partial class GameServer
     {
         skillLevels = ResourcesManager.Instance.LoadTable<LevelVo>("SkillLevel");
         handlers[15303] = OnSkillOperate;
-        handlers[30014] = OnEquipSkill;
+        handlers[30014] = OnGetEquipSkill;
     }
 
     private void OnSkillOperate(BaseCommand data)
@@ -52,7 +52,7 @@ public partial class GameServer
         return true;
     }
 
-    private void OnEquipSkill(BaseCommand data)
+    private void OnGetEquipSkill(BaseCommand data)
     {
         SCMD30014 reply = new SCMD30014();
         foreach (SkillVo skill in skills)

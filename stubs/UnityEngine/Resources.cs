@@ -1,4 +1,4 @@
-// Stand-in for Unity's Resources: views (Resources/<path>.prefab, DESIGN §4), text assets (.txt), blank placeholders for art.
+// Stand-in for Unity's Resources: views (Resources/<path>.prefab), text assets (.txt), blank placeholders for art.
 using System;
 using System.Collections;
 using System.Collections.Generic;
