@@ -256,7 +256,7 @@ namespace BralaVio.FightCorpse.Scene
         /// <summary>
         /// 重新开始
         /// </summary>
-        public override void ReEnterScence()
+        public override void ReEnterScene()
         {
             // Drops are cleared only when isCleanGold is set, so a subclass can keep loot across
             // restarts.

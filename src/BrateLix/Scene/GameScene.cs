@@ -88,7 +88,7 @@ namespace BrateLix.Scene
         public virtual void OnSceneLoaded() { }
         public virtual void InitInfo() { }
         public virtual void StartShowMonster() { }
-        public virtual void ReEnterScence() { }
+        public virtual void ReEnterScene() { }
         public virtual void ShowBossEffect(bool isShow) { }
         public virtual void SetAutoFlight(bool isAuto) { }
         public virtual void StopAllAI(bool isStop) { }

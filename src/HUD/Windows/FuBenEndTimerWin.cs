@@ -5,6 +5,7 @@ using BrateLix.Scene;
 using BrateLix.Scene.Map;
 using BrateLix.Scene.VO.map;
 using BralaVio.FightCorpse.Common;
+using BralaVio.FightCorpse.Scene.Drop;
 using BralaVio.FightCorpse.Scene.Flight;
 using BralaVio.FightCorpse.VO.drop;
 
@@ -84,11 +85,11 @@ namespace BralaVio.FightCorpse.HUD.Windows
             int goods = 0;
             foreach (ItemVO vo in DropManager.Instance.DropList)
             {
-                if (vo.type == 1)
+                if (vo.type == (int)DropItemTypeEnum.GOLD)
                 {
                     gold += vo.num;
                 }
-                else if (vo.type == 6)
+                else if (vo.type == (int)DropItemTypeEnum.ITEM)
                 {
                     goods += vo.num;
                 }

@@ -11,7 +11,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
         public GameObject blood;
         public UILabel labHp;
 
-        public void ShowBlod(int hp, int maxHp)
+        public void ShowBlood(int hp, int maxHp)
         {
             labHp.text = hp + "/" + maxHp;
             blood.SetActive(true);

@@ -1,4 +1,5 @@
 using UnityEngine;
+using BralaVio.FightCorpse.Scene.Drop;
 
 namespace BralaVio.FightCorpse.HUD.Windows
 {
@@ -14,7 +15,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
         public void SetData(Vector3 pos, int type, ValueItem valueItem, int num)
         {
             target = valueItem;
-            icon.spriteName = type == 1 ? "gold" : "box";
+            icon.spriteName = type == (int)DropItemTypeEnum.GOLD ? "gold" : "box";
             labNum.text = "+" + num;
             iTween.MoveTo(gameObject, pos, 0.5f);
             Invoke("OnArrive", 0.5f);

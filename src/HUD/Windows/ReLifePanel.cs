@@ -30,7 +30,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 
         private void OnRestart(GameObject button)
         {
-            SceneManager.Instance.CurrentSence.ReEnterScence();
+            SceneManager.Instance.CurrentSence.ReEnterScene();
             Close();
         }
     }

@@ -131,7 +131,7 @@ namespace BrateLix.Scene.Characters
         /// <summary>
         /// 放技能：技能动作打中范围内的敌人，带 buff 的技能加上 buff
         /// </summary>
-        public virtual void UserSkill(int skillId, int level)
+        public virtual void UseSkill(int skillId, int level)
         {
             isSkilling = true;
             _skillAct.UseSkill(skillId);

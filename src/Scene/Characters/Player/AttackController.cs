@@ -48,7 +48,7 @@ namespace BralaVio.FightCorpse.Scene.Characters.Player
         {
             if (CanInput(InputType.ATTACK_MAIN))
             {
-                owner.UserSkill(skillId, level);
+                owner.UseSkill(skillId, level);
                 return true;
             }
             return false;

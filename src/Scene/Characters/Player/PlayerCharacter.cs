@@ -262,7 +262,7 @@ namespace BralaVio.FightCorpse.Scene.Characters.Player
 
 	    private void DelaySkill()
 	    {
-	        UserSkill(15001, 1);
+	        UseSkill(15001, 1);
 	    }
 
 		public override LiveThingVo DataVo
@@ -314,7 +314,7 @@ namespace BralaVio.FightCorpse.Scene.Characters.Player
 			// The blood panel is refreshed only for hits that actually deal damage.
 			if(killBold && hitedVo.damage > 0)
 			{
-				killBold.ShowBlod(_dataVo.hp, _dataVo.maxHp);
+				killBold.ShowBlood(_dataVo.hp, _dataVo.maxHp);
 			}
 		}
 		
@@ -378,7 +378,7 @@ namespace BralaVio.FightCorpse.Scene.Characters.Player
 			mCharacterMoveState.LookTo(point);
 		}
 		
-		public override void UserSkill(int skillId, int level)
+		public override void UseSkill(int skillId, int level)
 		{
 			_skillAct.Stop();
 			isChangeClip = false;
@@ -388,7 +388,7 @@ namespace BralaVio.FightCorpse.Scene.Characters.Player
 			
 			isSkilling = true;
 
-			base.UserSkill(skillId,level);
+			base.UseSkill(skillId,level);
 
 			if(_isAutoFlight)
 			{
