@@ -399,10 +399,10 @@ namespace BralaVio.FightCorpse.Scene
             dropVO.type = type;
             if (type == 6)
             {
-                int weaponId = 10014;
+                int dropId = 10014;
                 // The trial weapon comes from drop table entry 10014. Only its first item is used,
                 // so that drop must contain at least one item.
-                BralaVio.FightCorpse.VO.drop.DropVO drop = BralaVio.FightCorpse.Utils.DropUtils.GetDropVO(weaponId, 30);
+                BralaVio.FightCorpse.VO.drop.DropVO drop = BralaVio.FightCorpse.Utils.DropUtils.GetDropVO(dropId, 30);
                 BralaVio.FightCorpse.VO.drop.ItemVO item = drop.items[0];
                 BrateLix.Net.Command.SCMD30012 data = BrateLix.Local.LocalManager.Instance.MakeTryWeapon(item.goods_id);
                 dropVO.partList = data.partList;
